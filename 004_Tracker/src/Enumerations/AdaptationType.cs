@@ -1,0 +1,7 @@
+namespace Tracker.Enumerations
+{
+    /// <summary>
+    /// Chooses whether UsefulAdaptation tries an enlarged or a shrunk window.
+    /// </summary>
+    public enum AdaptationType { Expand, Reduce }
+}
