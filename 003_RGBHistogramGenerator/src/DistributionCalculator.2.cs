@@ -13,7 +13,7 @@ namespace RGBHistogramGenerator
     /// Computes weighted centroids and pixel distributions using static fields, so concurrent calls
     /// share and overwrite each other's state.
     /// </summary>
-    public static class DistributionCalculator
+    public static partial class DistributionCalculator
     {
         /// <summary>
         /// Running moment sums; they are accumulated across pixels and must be zeroed before each

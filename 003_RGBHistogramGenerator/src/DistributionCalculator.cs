@@ -7,7 +7,7 @@ namespace RGBHistogramGenerator
 	/// <summary>
 	/// Tridy pro vypocet zakladnich vlastnosti z distribucniho obrazu
 	/// </summary>
-	public static class DistributionCalculator
+	public static partial class DistributionCalculator
 	{
 		/// <summary>
 		/// Metoda vypocitava centroid pozici na zaklade distribucniho obrazu
@@ -75,24 +75,6 @@ namespace RGBHistogramGenerator
 																															secondMomentY )
 																															.GetDistributionData();
 			return distribution;
-		}
-
-		/// <summary>
-		/// zakodovana verze vypoctu pomoci vektoroveho vypoctu centroid pozice
-		/// </summary>
-		/// <param name="zeroMoment"></param>
-		/// <param name="firstMomentX"></param>
-		/// <param name="firstMomentY"></param>
-		/// <returns></returns>
-		public static Point GetCentroidPosition( float zeroMoment,
-																							float firstMomentX,
-																							float firstMomentY )
-		{
-			// A zero moment gives infinity or NaN; the cast to int then gives an undefined
-			// coordinate.
-			float x = firstMomentX / zeroMoment;
-			float y = firstMomentY / zeroMoment;
-			return new Point( (int)x, (int)y );
 		}
 
 		/// <summary>

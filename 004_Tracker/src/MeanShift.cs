@@ -216,13 +216,13 @@ namespace Tracker
             // save current and previous area
             _perviousArea = area;
             // generate iamge sample area from screen bitmap
-            if (type != HistogramType.Directional)
+            if (type != HistogramType.Weighted)
                 _sample = TargetSelection.GetImageSample(ref bmp, area);
             else
                 _sample = TargetSelection.GetImageSample(ref bmp, area.SearchingArea);
             // generate histogram using the bitmap sample area
             _histGenerator.GenerateHistogram(numberOfRedBins, numberOfGreenBins, numberOfBlueBins, 
-                        SourceType.Image, ref _sample, area);
+                        SourceType.Target, ref _sample, area);
             // save the maximum number of iterations
             _maximumIterations = iterations;
 
@@ -255,7 +255,7 @@ namespace Tracker
                 // pobierz do badania fragment obrazu
                 _sample = TargetSelection.GetImageSample(ref bmp, _perviousArea);
                 // generaj histogram dla tego fragmentu
-                _histGenerator.GenerateHistogram(SourceType.Frame, ref _sample);
+                _histGenerator.GenerateHistogram(SourceType.Candidate, ref _sample);
                 // A centroid of exactly (0,0) skips RecalculateCentroidToArea and is passed to
                 // OffSet unchanged; if only one coordinate is 0 it is skipped as well.
                 Point newLocation = DistributionCalculator.GetCentroidPosition(_sample, _histGenerator.Target,
@@ -362,7 +362,7 @@ namespace Tracker
             Bitmap imgSmple = TargetSelection.GetImageSample(ref bmp, area);
             // Regenerates the candidate histogram for the trial window, replacing the one that the
             // TargetFound event later reports.
-            _histGenerator.GenerateHistogram(SourceType.Frame, ref imgSmple);
+            _histGenerator.GenerateHistogram(SourceType.Candidate, ref imgSmple);
 
             float batacharyaCoefficient = (float)_histGenerator.MatchHistograms();
 
@@ -412,7 +412,7 @@ namespace Tracker
 
             // The back projection is built once per frame from the whole image; every iteration
             // below only samples it.
-            HistogramGenerator.GenerateHistogram(SourceType.FrameMomentumBackProjection, ref bmp);
+            HistogramGenerator.GenerateHistogram(SourceType.WholeImage, ref bmp);
             _backProjection = BackProjection.GetBackProjectionImage(ref bmp, HistogramGenerator.Target,
                 HistogramGenerator.WholeImage);
 
@@ -453,16 +453,16 @@ namespace Tracker
                 else
                     (CurrentArea as IAdaptiveArea).AdaptObjectArea(data.DistributionSize);
             }
-            // Directional generators sample the searching area instead of the object area,
+            // Weighted generators sample the searching area instead of the object area,
             // matching the constructor.
-            if (HistogramGenerator.GeneratorType != HistogramType.Directional)
+            if (HistogramGenerator.GeneratorType != HistogramType.Weighted)
                 _sample = TargetSelection.GetImageSample(ref bmp, PreviousArea);
             else
                 _sample = TargetSelection.GetImageSample(ref bmp, PreviousArea.SearchingArea);
 
             // Rebuilds the histogram from the resized area in the current frame, so the model
             // follows changes in appearance.
-            HistogramGenerator.GenerateHistogram(SourceType.Image, ref _sample, PreviousArea);
+            HistogramGenerator.GenerateHistogram(SourceType.Target, ref _sample, PreviousArea);
             // CAMShift events always carry 0 for BatacharyyCoef and null for data and sample.
             OnTargetFound(new CAMShiftEventArgs(bmp, _backProjection, null, CurrentArea,
                 HistogramGenerator.CandidateHistogram, i_iterations, StopWatch.ElapsedMilliseconds, null));
@@ -507,7 +507,7 @@ namespace Tracker
             Point location;
             int i_iterations = 0;
             _sample = bmp;
-            HistogramGenerator.GenerateHistogram(SourceType.FrameMomentumBackProjection, ref _sample);
+            HistogramGenerator.GenerateHistogram(SourceType.WholeImage, ref _sample);
             _backProjection = BackProjection.GetBackProjectionImage(ref _sample, HistogramGenerator.Target,
                 HistogramGenerator.WholeImage);
 

@@ -11,5 +11,14 @@ namespace RGBHistogramGenerator.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Format32bppArgb")]
+        public global::System.Drawing.Imaging.PixelFormat PixelFormat {
+            get {
+                return ((global::System.Drawing.Imaging.PixelFormat)(this["PixelFormat"]));
+            }
+        }
     }
 }

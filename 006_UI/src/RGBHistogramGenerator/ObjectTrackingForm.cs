@@ -174,7 +174,7 @@ namespace RGBHistogramGenerator
 
             menuComboBoxTrackers.SelectedIndex = 1;            
             menuInner320x240.Checked = true;
-            cbHistogramType.DataSource = new HistogramType[] {HistogramType.HUE, HistogramType.INTENSITY, HistogramType.RGB};
+            cbHistogramType.DataSource = new HistogramType[] {HistogramType.Unweighted, HistogramType.KernelBased, HistogramType.Weighted};
             _timerImageSender = new Timer();
 
             _penObject = new Pen(TARGET_COLOR, PEN_WIDTH);
