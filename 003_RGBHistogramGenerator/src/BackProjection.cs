@@ -43,8 +43,8 @@ namespace RGBHistogramGenerator
       bpData = bp.LockBits( new Rectangle( 0, 0, bp.Width, bp.Height ), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb );
       for ( int i = 0; i < data.Height; i++ )
       {
-        posBP = (int*)( (int)bpData.Scan0 + ( i * bpData.Stride ) );
-        pos = (int*)( (int)data.Scan0 + ( i * data.Stride ) );
+        posBP = (int*)( (byte*)bpData.Scan0 + ( i * bpData.Stride ) );
+        pos = (int*)( (byte*)data.Scan0 + ( i * data.Stride ) );
 				for ( int j = 0; j < data.Width; j++ )
         {
 					IntArgbToByteValues( pos, out r, out g, out b );

@@ -30,7 +30,7 @@ namespace RGBHistogramGenerator
 			int bitmapHeight = backProjection.Height;
 
 			//promenne se zamerenim na zpracovani
-			int moreThan8bits = (int)RGBHistogramGenerator.Properties.Settings.Default.PixelFormat / 8;
+			int moreThan8bits = Image.GetPixelFormatSize( RGBHistogramGenerator.Properties.Settings.Default.PixelFormat ) / 8;
 			int stride = GetStride( bitmapWidth, RGBHistogramGenerator.Properties.Settings.Default.PixelFormat );
 			byte[] bgrOrderedArray = new byte[ bitmapHeight * stride ];
 			#endregion
@@ -126,11 +126,11 @@ namespace RGBHistogramGenerator
 
 				for ( int y = 0; y < backProjectionDataHeigth; ++y )
 				{
-					backProjectionCol = (int*)( (int)data.Scan0 + ( y * dataStride ) );
-					bpDataCol = (int*)( (int)bpData.Scan0 + ( y * bpDataStride ) );
+					backProjectionCol = (int*)( (byte*)data.Scan0 + ( y * dataStride ) );
+					bpDataCol = (int*)( (byte*)bpData.Scan0 + ( y * bpDataStride ) );
 					for ( int x = 0; x < backProjectionDataWidth; ++x )
 					{
-						BackProjection.IntArgbToByteValues( (int*)backProjectionCol, out red, out green, out blue );
+						BackProjection.IntArgbToByteValues( backProjectionCol + x, out red, out green, out blue );
 						intValue = BackProjection.ByteValuesToIntArgb( red, green, blue );
 
 						#region vypocty hodnot pro rozlozeni v obraze
@@ -171,7 +171,7 @@ namespace RGBHistogramGenerator
 		private static int GetStride( int bitmapWidth, System.Drawing.Imaging.PixelFormat pixelFormat )
 		{
 			//zpracovani pixelu po int words, moznost odebrat pixel
-			int bytesPerPixel = (int)pixelFormat / 8;
+			int bytesPerPixel = Image.GetPixelFormatSize( pixelFormat ) / 8;
 			int nak = 0;
 
 			//nasobeni 'pixelu' na radku - bytu na radku

@@ -47,7 +47,7 @@ namespace RGBHistogramGenerator
 				int* pos;
 				for ( int i = 0; i < _data.Height; i++ )
 				{
-					pos = (int*)( _data.Scan0.ToInt32() + i * _data.Stride );
+					pos = (int*)( (byte*)_data.Scan0 + i * _data.Stride );
 					for ( int j = 0; j < _data.Width; j++ )
 					{
 						// Coordinates are scaled so the image edges lie at about -1 and 1 on each

@@ -109,9 +109,7 @@ namespace RGBHistogramGenerator
 				byte r, g, b;
 				for ( int h = 0; h < bmpData.Height; h++ )
 				{
-					// The pointer is built from a 32-bit integer address, which holds only in a
-					// 32-bit process.
-					pos = (int*)( bmpData.Scan0.ToInt32() + h * bmpData.Stride );
+					pos = (int*)( (byte*)bmpData.Scan0 + h * bmpData.Stride );
 					for ( int i = 0; i < bmpData.Width; i++ )
 					{
 						BackProjection.IntArgbToByteValues( pos, out r, out g, out b );

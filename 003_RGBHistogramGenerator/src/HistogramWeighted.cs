@@ -111,7 +111,7 @@ namespace RGBHistogramGenerator
 				byte r, g, b;
 				for ( int i = 0; i < _data.Height; i++ )
 				{
-					pos = (int*)( _data.Scan0.ToInt32() + i * _data.Stride );
+					pos = (int*)( (byte*)_data.Scan0 + i * _data.Stride );
 					for ( int j = 0; j < _data.Width; j++ )
 					{
 						BackProjection.IntArgbToByteValues( pos, out r, out g, out b );

@@ -277,6 +277,7 @@ namespace Tracker
                 {
                     _currentArea = _perviousArea;
                 }
+                AddIterationDiagnostic(bmp, _currentArea, i);
 
                 // Iterations reported are 1-based; if the loop never breaks the count ends at
                 // _maximumIterations.
@@ -373,6 +374,16 @@ namespace Tracker
         #endregion
 
 
+        /// <summary>
+        /// In diagnostic mode, hands the iteration's area to the iteration diagnostic with a copy of
+        /// the frame, since the diagnostic draws on what it gets.
+        /// </summary>
+        protected void AddIterationDiagnostic(Bitmap bmp, TargetArea area, int iteration)
+        {
+            if (_diagnosticMode)
+                _iterationDiagnostic.Add(new Bitmap(bmp), area, iteration);
+        }
+
         #region  TargetFound event handler
 
         /// <summary>
@@ -431,6 +442,7 @@ namespace Tracker
                 {
                     CurrentArea = PreviousArea;
                 }
+                AddIterationDiagnostic(bmp, CurrentArea, i);
 
                 // Convergence is judged by the center only; i never reaches MaximumIterations
                 // inside the loop.
@@ -529,6 +541,7 @@ namespace Tracker
                 {
                     CurrentArea = PreviousArea;
                 }
+                AddIterationDiagnostic(bmp, CurrentArea, i);
 
                 if (CurrentArea.Center.Equals(PreviousArea.Center) ||
                     i == MaximumIterations)

@@ -45,12 +45,12 @@ namespace Diagnostic {
                 }
             }
             if (trackingW != null) {
-                trackingW.Save(_folderPath + "\\" + GenerateLabel(false, _imageCoutner), System.Drawing.Imaging.ImageFormat.Jpeg);
+                trackingW.Save(Path.Combine(_folderPath, GenerateLabel(false, _imageCoutner)), System.Drawing.Imaging.ImageFormat.Jpeg);
             }
             if (backProjection != null) {
                 // No format is given here, so the image format decides the encoding while the name
                 // still ends in ".jpg".
-                backProjection.Save(_folderPath + "\\" + GenerateLabel(true, _imageCoutner));
+                backProjection.Save(Path.Combine(_folderPath, GenerateLabel(true, _imageCoutner)));
             }
         }
 

@@ -85,7 +85,7 @@ namespace Diagnostic {
             // The loop stops one short of the list, so the last buffered frame is not written.
             for (int i = 0; i < _framesList.Count-1; i++)
             {
-                savePath = dirPath + "\\" + _names[i].ToString() + EXTENSION;
+                savePath = Path.Combine(dirPath, _names[i].ToString() + EXTENSION);
                 current = _framesList[i];
                 current.Save(savePath, System.Drawing.Imaging.ImageFormat.Jpeg);
             }

@@ -278,7 +278,7 @@ namespace UI
                 int ammountOfFiles = diretory.GetFiles().Length;
                 // The name is the count of files already present, e.g. 2 existing files gives
                 // "2.txt". Counting starts at 0, unlike the image folders.
-                newFile = path + @"\" + ammountOfFiles.ToString() + ".txt";
+                newFile = System.IO.Path.Combine(path, ammountOfFiles.ToString() + ".txt");
                 FileInfo file = new FileInfo(newFile);
                 FileStream fileStream = file.Create();
                 fileStream.Close();

@@ -300,7 +300,7 @@ namespace RGBHistogramGenerator
             if (fbd.ShowDialog() == DialogResult.OK)
             {
                 // The trailing separator lets frame paths be built as folder + number + ".jpg".
-                _path = fbd.SelectedPath + "\\";
+                _path = fbd.SelectedPath + Path.DirectorySeparatorChar;
 
                 if (Directory.GetFiles(_path).Length == 0)
                 {
@@ -314,9 +314,9 @@ namespace RGBHistogramGenerator
                 Settings.Default.Save();
 
                 // The folder name is the next-to-last segment, because the path ends with a
-                // separator. For example, C:\seq\walk\ splits into "", "walk" at the end, giving
+                // separator. For example, /seq/walk/ splits into "", "walk" at the end, giving
                 // "WALK".
-                string[] pathStrings = _path.Split('\\');
+                string[] pathStrings = _path.Split(Path.DirectorySeparatorChar);
                 if (pathStrings.Length - 2 >= 0)
                 {
                     _sequenceName = pathStrings[pathStrings.Length - 2].ToUpper();
@@ -335,9 +335,9 @@ namespace RGBHistogramGenerator
             if (txtTopLeft.Text == string.Empty)
             {
                 // When the box is empty, the previous target area is reused. This needs an earlier
-                // selection, because _area is otherwise null. The text is still parsed below, so
-                // an empty box fails at GetPoint.
+                // selection, because _area is otherwise null.
                 this.selection_OnTargetSelected(null, new TargetSelectionEventArgs(null, new Rectangle(_area.ObjectArea.UpperLeftCorner, new Size(_area.ObjectArea.Width, _area.ObjectArea.Height))));
+                return;
             }
             // The expected format is "x1,y1;x2,y2". With no ';' the same point is used for both
             // corners, which gives a zero size.
@@ -972,13 +972,13 @@ namespace RGBHistogramGenerator
             // Image.FromFile throws FileNotFoundException.
             if (File.Exists(_path + tmpCounter + FILENAME_EXTENSION))
             {
-                bitmap = Image.FromFile(_path + tmpCounter + FILENAME_EXTENSION) as Bitmap;
+                bitmap = new Bitmap(Image.FromFile(_path + tmpCounter + FILENAME_EXTENSION));
             }
             else
             {
                 // tmpCounter is a local copy, so _imageCounter stays unchanged when the sequence
                 // starts at 1.
-                bitmap = Image.FromFile(_path + ++tmpCounter + FILENAME_EXTENSION) as Bitmap;
+                bitmap = new Bitmap(Image.FromFile(_path + ++tmpCounter + FILENAME_EXTENSION));
             }
 
             SetPictureBox(pictureBoxTracker, bitmap);
@@ -1032,7 +1032,7 @@ namespace RGBHistogramGenerator
             // the timer.
             if (File.Exists(_path + ++_imageCounter + FILENAME_EXTENSION))
             {
-                bitMap = Image.FromFile(_path + _imageCounter + FILENAME_EXTENSION) as Bitmap;
+                bitMap = new Bitmap(Image.FromFile(_path + _imageCounter + FILENAME_EXTENSION));
             }
             else
             {

@@ -1,0 +1,68 @@
+using System.Drawing;
+using RGBHistogramGenerator;
+using RGBHistogramGenerator.Enumerations;
+using Tracker;
+using TrackerGraphic;
+using Xunit;
+
+namespace ObjectTracking.Tests
+{
+    public class TrackerTests
+    {
+        /// <summary>
+        /// A 320x240 green frame with a red 40x40 square whose upper left corner is at (x, y), as
+        /// the form holds it after loading a JPEG (32bpp).
+        /// </summary>
+        internal static Bitmap Frame(int x, int y)
+        {
+            Bitmap frame = new Bitmap(320, 240);
+            using (Graphics g = Graphics.FromImage(frame))
+            {
+                g.Clear(Color.FromArgb(30, 140, 40));
+                g.FillRectangle(new SolidBrush(Color.FromArgb(220, 20, 20)), x, y, 40, 40);
+            }
+            return frame;
+        }
+
+        /// <summary>
+        /// Builds the tracker as ObjectTrackingForm.InitializeTracker does for a menu index.
+        /// </summary>
+        internal static MeanShift Create(int trackerIndex, HistogramType type, ref Bitmap first, AdaptiveTargetArea area)
+        {
+            MeanShift tracker;
+            if (trackerIndex == 0)
+                tracker = new MeanShift(6, 6, 6, 25, type, ref first, area);
+            else if (trackerIndex == 2)
+                tracker = new CAMShiftDM(6, 6, 6, 25, type, ref first, area);
+            else
+                tracker = new CAMShift(6, 6, 6, 25, type, ref first, area);
+            tracker.IsSimpleSizeCalculation = true;
+            tracker.ScaleRatio = 0;
+            return tracker;
+        }
+
+        [Theory]
+        [InlineData(0, HistogramType.Unweighted)]
+        [InlineData(1, HistogramType.Weighted)]
+        [InlineData(2, HistogramType.KernelBased)]
+        public void TrackerFollowsTheTargetThroughTheFrames(int trackerIndex, HistogramType type)
+        {
+            Bitmap first = Frame(100, 80);
+            MeanShift tracker = Create(trackerIndex, type, ref first,
+                new AdaptiveTargetArea(new Point(100, 80), new Point(140, 120)));
+            TrackerEventArgs last = null;
+            tracker.TargetFound += (sender, e) => last = e;
+
+            for (int i = 1; i <= 10; i++)
+            {
+                Bitmap frame = Frame(100 + 4 * i, 80 + 2 * i);
+                tracker.Tracking(ref frame);
+            }
+
+            Assert.NotNull(last);
+            Assert.InRange(last.TargetArea.Center.X, 160 - 6, 160 + 6);
+            Assert.InRange(last.TargetArea.Center.Y, 120 - 6, 120 + 6);
+            Assert.Equal(trackerIndex != 0, last is CAMShiftEventArgs);
+        }
+    }
+}
