@@ -1,0 +1,110 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using RGBHistogramGenerator;
+using RGBHistogramGenerator.Enumerations;
+using UI;
+using Xunit;
+
+namespace ObjectTracking.Tests
+{
+    public class FormTests
+    {
+        private static T Find<T>(Form form, string name) where T : class
+        {
+            Control[] controls = form.Controls.Find(name, true);
+            if (controls.Length > 0)
+                return controls[0] as T;
+            return Find(form.Controls.OfType<MenuStrip>().Single().Items, name) as T;
+        }
+
+        private static ToolStripItem Find(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem menu = item as ToolStripMenuItem;
+                ToolStripItem found = item.Name == name ? item : menu != null ? Find(menu.DropDownItems, name) : null;
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void MainWindowOpensAndGetsBackTheSettingsSavedOnClose()
+        {
+            ObjectTrackingForm form = new ObjectTrackingForm();
+            form.Show();
+            Assert.Equal("Object Tracking", form.Text);
+            ComboBox histogramType = Find<ComboBox>(form, "cbHistogramType");
+            Assert.Equal(new object[] { HistogramType.Unweighted, HistogramType.KernelBased, HistogramType.Weighted },
+                histogramType.Items.Cast<object>().ToArray());
+            histogramType.SelectedItem = HistogramType.Weighted;
+            Find<ToolStripComboBox>(form, "menuComboBoxTrackers").SelectedIndex = 2;
+            form.Close();
+
+            ObjectTrackingForm next = new ObjectTrackingForm();
+            Assert.Equal(HistogramType.Weighted, Find<ComboBox>(next, "cbHistogramType").SelectedItem);
+            Assert.Equal(2, Find<ToolStripComboBox>(next, "menuComboBoxTrackers").SelectedIndex);
+            next.Dispose();
+        }
+
+        [Fact]
+        public void BinBoxesRefuseZeroNegativesAndNonNumbers()
+        {
+            ObjectTrackingForm form = new ObjectTrackingForm();
+            form.Show();
+            TextBox red = Find<TextBox>(form, "txeRedBins");
+            ErrorProvider errors = (ErrorProvider)typeof(ObjectTrackingForm)
+                .GetField("errorProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+
+            foreach (string text in new[] { "0", "-3" })
+            {
+                red.Text = text;
+                Assert.False(form.ValidateChildren());
+                Assert.Equal("Velikost nesmí nabývat nulových nebo záporných hodnot.", errors.GetError(red));
+            }
+            red.Text = "abc";
+            Assert.False(form.ValidateChildren());
+            Assert.Equal("Zadaná hodnota není číslo", errors.GetError(red));
+            red.Text = "8";
+            Assert.True(form.ValidateChildren());
+            Assert.Equal(string.Empty, errors.GetError(red));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void CameraFramesArriveAtTheChosenResolution()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            for (int i = 1; i <= 2; i++)
+                new Bitmap(64, 48).Save(Path.Combine(folder, i + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+            Environment.SetEnvironmentVariable("CAMERA_FRAMES", folder);
+            FrameCapturer.IsDefaultResoulutionSelected = true;
+            FrameCapturer capturer = new FrameCapturer();
+            Bitmap captured = null;
+            capturer.DeviceFound += (sender, e) =>
+            {
+                Assert.Equal(1, ((DevicesEventArgs)e).Devices.Count);
+                capturer.SetDevice(0);
+                capturer.Start();
+            };
+            capturer.FrameCaptured += (sender, frame) => captured = frame;
+            try
+            {
+                Assert.True(DiagnosticTests.PumpUntil(() => captured != null, 5000));
+                Assert.Equal(new Size(320, 240), captured.Size);
+                Assert.True(capturer.IsRunning);
+            }
+            finally
+            {
+                capturer.Stop();
+                Environment.SetEnvironmentVariable("CAMERA_FRAMES", null);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
