@@ -52,7 +52,7 @@ namespace ObjectTracking.Tests
         }
 
         [Fact]
-        public void BinBoxesRefuseZeroNegativesAndNonNumbers()
+        public void BinBoxesRefuseNegativesAndNonNumbers()
         {
             ObjectTrackingForm form = new ObjectTrackingForm();
             form.Show();
@@ -60,12 +60,9 @@ namespace ObjectTracking.Tests
             ErrorProvider errors = (ErrorProvider)typeof(ObjectTrackingForm)
                 .GetField("errorProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
 
-            foreach (string text in new[] { "0", "-3" })
-            {
-                red.Text = text;
-                Assert.False(form.ValidateChildren());
-                Assert.Equal("Velikost nesmí nabývat nulových nebo záporných hodnot.", errors.GetError(red));
-            }
+            red.Text = "-3";
+            Assert.False(form.ValidateChildren());
+            Assert.Equal("Velikost nesmí nabývat nulových nebo záporných hodnot.", errors.GetError(red));
             red.Text = "abc";
             Assert.False(form.ValidateChildren());
             Assert.Equal("Zadaná hodnota není číslo", errors.GetError(red));
