@@ -26,10 +26,6 @@ namespace UI
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            if (this.listBoxDevices.SelectedIndex < 0)
-            {
-                return;
-            }
             if (DeviceSelected != null)
                 DeviceSelected(this, new SelectedDeviceEventArgs(this.listBoxDevices.SelectedIndex));
             this.Close();
