@@ -279,12 +279,10 @@ namespace Tracker
                 }
                 AddIterationDiagnostic(bmp, _currentArea, i);
 
-                // Iterations reported are 1-based; if the loop never breaks the count ends at
-                // _maximumIterations.
+                // Iterations reported are 1-based.
                 iterations = i + 1;
-                // i never equals _maximumIterations inside the loop, so in practice only a
-                // matching location stops it early, and DistanceAdaptation runs only then.
-                if (_currentArea.MatchLocations(_perviousArea) || i == _maximumIterations)
+                // A matching location or the last pass ends the loop, after DistanceAdaptation.
+                if (_currentArea.MatchLocations(_perviousArea) || i == _maximumIterations - 1)
                 {
                     // to zrób obszar adaptacyjny
                     DistanceAdaptation(ref bmp);
@@ -444,9 +442,8 @@ namespace Tracker
                 }
                 AddIterationDiagnostic(bmp, CurrentArea, i);
 
-                // Convergence is judged by the center only; i never reaches MaximumIterations
-                // inside the loop.
-                if (CurrentArea.Center.Equals(PreviousArea.Center) || i == MaximumIterations)
+                // Convergence is judged by the center only.
+                if (CurrentArea.Center.Equals(PreviousArea.Center) || i == MaximumIterations - 1)
                 {
                     i_iterations = i + 1;
                     break;
@@ -544,7 +541,7 @@ namespace Tracker
                 AddIterationDiagnostic(bmp, CurrentArea, i);
 
                 if (CurrentArea.Center.Equals(PreviousArea.Center) ||
-                    i == MaximumIterations)
+                    i == MaximumIterations - 1)
                 {
                     i_iterations = i + 1;
                     break;

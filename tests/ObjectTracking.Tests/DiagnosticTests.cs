@@ -79,6 +79,8 @@ namespace ObjectTracking.Tests
             MeanShift tracker = TrackerTests.Create(0, HistogramType.Unweighted, ref first,
                 new AdaptiveTargetArea(new Point(100, 80), new Point(140, 120)));
             tracker.EnableDiagnosticMode = true;
+            int iterations = 0;
+            tracker.TargetFound += (sender, e) => iterations = e.MeanshiftIterations;
             for (int i = 1; i <= 3; i++)
             {
                 Bitmap frame = TrackerTests.Frame(100 + 4 * i, 80 + 2 * i);
@@ -92,6 +94,7 @@ namespace ObjectTracking.Tests
             string folder = Path.Combine(root, "1");
             Assert.True(PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 10000));
             Assert.True(File.Exists(Path.Combine(folder, "frame 2 iter 0.jpg")));
+            Assert.True(File.Exists(Path.Combine(folder, "frame 4 iter " + (iterations - 1) + ".jpg")));
             using (Bitmap saved = new Bitmap(Path.Combine(folder, "frame 2 iter 0.jpg")))
             {
                 bool marked = false;

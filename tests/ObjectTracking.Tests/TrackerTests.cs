@@ -27,15 +27,16 @@ namespace ObjectTracking.Tests
         /// <summary>
         /// Builds the tracker as ObjectTrackingForm.InitializeTracker does for a menu index.
         /// </summary>
-        internal static MeanShift Create(int trackerIndex, HistogramType type, ref Bitmap first, AdaptiveTargetArea area)
+        internal static MeanShift Create(int trackerIndex, HistogramType type, ref Bitmap first, AdaptiveTargetArea area,
+            int iterations = 25)
         {
             MeanShift tracker;
             if (trackerIndex == 0)
-                tracker = new MeanShift(6, 6, 6, 25, type, ref first, area);
+                tracker = new MeanShift(6, 6, 6, iterations, type, ref first, area);
             else if (trackerIndex == 2)
-                tracker = new CAMShiftDM(6, 6, 6, 25, type, ref first, area);
+                tracker = new CAMShiftDM(6, 6, 6, iterations, type, ref first, area);
             else
-                tracker = new CAMShift(6, 6, 6, 25, type, ref first, area);
+                tracker = new CAMShift(6, 6, 6, iterations, type, ref first, area);
             tracker.IsSimpleSizeCalculation = true;
             tracker.ScaleRatio = 0;
             return tracker;
@@ -63,6 +64,23 @@ namespace ObjectTracking.Tests
             Assert.InRange(last.TargetArea.Center.X, 160 - 6, 160 + 6);
             Assert.InRange(last.TargetArea.Center.Y, 120 - 6, 120 + 6);
             Assert.Equal(trackerIndex != 0, last is CAMShiftEventArgs);
+        }
+
+        [Theory]
+        [InlineData(2, 1)]
+        [InlineData(1, 2)]
+        public void TrackerOutOfIterationsReportsTheIterationsThatRan(int trackerIndex, int reported)
+        {
+            Bitmap first = Frame(100, 80);
+            MeanShift tracker = Create(trackerIndex, HistogramType.KernelBased, ref first,
+                new AdaptiveTargetArea(new Point(100, 80), new Point(140, 120)), 1);
+            int iterations = -1;
+            tracker.TargetFound += (sender, e) => iterations = e.MeanshiftIterations;
+
+            Bitmap frame = Frame(112, 86);
+            tracker.Tracking(ref frame);
+
+            Assert.Equal(reported, iterations);
         }
     }
 }

@@ -82,8 +82,7 @@ namespace Diagnostic {
             Directory.CreateDirectory(dirPath);
             string savePath = string.Empty;
             Bitmap current;
-            // The loop stops one short of the list, so the last buffered frame is not written.
-            for (int i = 0; i < _framesList.Count-1; i++)
+            for (int i = 0; i < _framesList.Count; i++)
             {
                 savePath = Path.Combine(dirPath, _names[i].ToString() + EXTENSION);
                 current = _framesList[i];
