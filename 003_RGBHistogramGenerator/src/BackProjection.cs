@@ -38,9 +38,9 @@ namespace RGBHistogramGenerator
 
       bp = new Bitmap( bmp.Width, bmp.Height );
       data = bmp.LockBits( new Rectangle( 0, 0, bmp.Width, bmp.Height ), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb );
-      // The output bitmap is locked read-only yet written through the pointer; the written pixels
-      // appear in the result, as the returned image relies on.
-      bpData = bp.LockBits( new Rectangle( 0, 0, bp.Width, bp.Height ), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb );
+      // The output bitmap is locked for writing, so the pixels written through the pointer are
+      // copied back into the returned image.
+      bpData = bp.LockBits( new Rectangle( 0, 0, bp.Width, bp.Height ), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb );
       for ( int i = 0; i < data.Height; i++ )
       {
         posBP = (int*)( (byte*)bpData.Scan0 + ( i * bpData.Stride ) );

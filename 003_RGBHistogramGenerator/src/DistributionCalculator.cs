@@ -45,23 +45,23 @@ namespace RGBHistogramGenerator
 
 			int indexX = 0;
 			int indexY = 0;
-			// Only the first byte of each pixel is tested, which is blue in BGR order; the last
-			// pixel is never visited.
-			for ( int i = 0; i < bgrOrderedArray.Length - moreThan8bits; i += moreThan8bits )
+			// Only the first byte of each pixel is tested, which is blue in BGR order.
+			for ( int i = 0; i < bgrOrderedArray.Length; i += moreThan8bits )
 			{
-				if ( bgrOrderedArray[ i ] > binaryThreshold )
+				// Bytes past width times bytes per pixel are row padding, not pixels.
+				if ( bgrOrderedArray[ i ] > binaryThreshold && i % stride < bitmapWidth * moreThan8bits )
 				{
-					// The index ignores row padding, so it is correct only when the stride equals
-					// width times bytes per pixel.
-					indexX = ( i / moreThan8bits ) % bitmapWidth;
-					indexY = ( i / moreThan8bits ) / bitmapWidth;
+					// The position comes from the stride, so padded rows keep their coordinates.
+					indexX = ( i % stride ) / moreThan8bits;
+					indexY = i / stride;
 
+					// Float products, so coordinates of a few thousand pixels do not overflow an int.
 					zeroMoment += bgrOrderedArray[ i ];
 					firstMomentX += bgrOrderedArray[ i ] * indexX;
 					firstMomentY += bgrOrderedArray[ i ] * indexY;
-					firstMomentXY += bgrOrderedArray[ i ] * indexX * indexY;
-					secondMomentX += bgrOrderedArray[ i ] * indexX * indexX;
-					secondMomentY += bgrOrderedArray[ i ] * indexY * indexY;
+					firstMomentXY += (float)bgrOrderedArray[ i ] * indexX * indexY;
+					secondMomentX += (float)bgrOrderedArray[ i ] * indexX * indexX;
+					secondMomentY += (float)bgrOrderedArray[ i ] * indexY * indexY;
 				}
 			}
 
@@ -135,13 +135,14 @@ namespace RGBHistogramGenerator
 
 						#region vypocty hodnot pro rozlozeni v obraze
 						// Only the red channel is used as weight; back projection images are grey,
-						// so any channel would do.
+						// so any channel would do. The products are float, so coordinates of a few
+						// thousand pixels do not overflow an int.
 						zeroMoment += red;
 						firstMomentX += red * x;
 						firstMomentY += red * y;
-						firstMomentXY += red * x * y;
-						secondMomentX += red * x * x;
-						secondMomentY += red * y * y;
+						firstMomentXY += (float)red * x * y;
+						secondMomentX += (float)red * x * x;
+						secondMomentY += (float)red * y * y;
 						#endregion
 
 						// The copied bitmap is filled but never returned.
@@ -151,6 +152,7 @@ namespace RGBHistogramGenerator
 			}
 			backProjection.UnlockBits( data );
 			newBP.UnlockBits( bpData ); //unlock bitmap - we are done with it
+			newBP.Dispose();
 			#endregion
 
 			return new DistributionData( zeroMoment,

@@ -84,14 +84,12 @@ namespace RGBHistogramGenerator
 
 		public double AngleInRadians
 		{
-			get {return 0.017453292519943295 * _angle;}
+			// _angle comes from the arctangent, so it is already in radians.
+			get {return _angle;}
 		}
 
 		public double AngleInDegrees
 		{
-			// This factor converts radians to degrees, while AngleInRadians multiplies the same
-			// field by the degrees-to-radians factor, so at most one of the two matches the unit
-			// actually stored in _angle.
 			get { return 57.295780181884765625 * _angle; }
 		}
     #endregion
@@ -134,13 +132,14 @@ namespace RGBHistogramGenerator
 		/// <param name="y"></param>
 		public void AddValueToRecalculation(byte r, int x, int y)
 		{
-			// Moments are float sums, so large images lose precision in the second moments.
+			// Moments are float sums, so large images lose precision in the second moments. The
+			// products are float too, so they do not overflow an int.
 			this._zeroMoment += ( r );
 			this._firstMomentX += ( r * x );
 			this._firstMomentY += ( r * y );
-			this._firstMomentXY += ( r * x * y );
-			this._secondMomentX += ( r * x * x );
-			this._secondMomentY += ( r * y * y );
+			this._firstMomentXY += ( (float)r * x * y );
+			this._secondMomentX += ( (float)r * x * x );
+			this._secondMomentY += ( (float)r * y * y );
 		}
 
 		/// <summary>

@@ -256,12 +256,12 @@ namespace Tracker
                 _sample = TargetSelection.GetImageSample(ref bmp, _perviousArea);
                 // generaj histogram dla tego fragmentu
                 _histGenerator.GenerateHistogram(SourceType.Candidate, ref _sample);
-                // A centroid of exactly (0,0) skips RecalculateCentroidToArea and is passed to
-                // OffSet unchanged; if only one coordinate is 0 it is skipped as well.
+                // Only a centroid of exactly (0,0) skips RecalculateCentroidToArea and is passed to
+                // OffSet unchanged.
                 Point newLocation = DistributionCalculator.GetCentroidPosition(_sample, _histGenerator.Target,
                     _histGenerator.CandidateHistogram);
                 // jeżeli nie jest na qspółrzędnych 0,0
-                if (newLocation.X != 0 && newLocation.Y != 0)
+                if (newLocation.X != 0 || newLocation.Y != 0)
                 {
                     // przesunięcie punktu o wektor x,y 
                     newLocation = DistributionCalculator.RecalculateCentroidToArea(newLocation,
@@ -559,7 +559,7 @@ namespace Tracker
             }
             PreviousArea = CurrentArea;
             OnTargetFound(new CAMShiftEventArgs(bmp, _backProjection, null, CurrentArea,
-                HistogramGenerator.CandidateHistogram, i_iterations + 1, StopWatch.ElapsedMilliseconds, null));
+                HistogramGenerator.CandidateHistogram, i_iterations, StopWatch.ElapsedMilliseconds, null));
             StopWatch.Reset();
         }
     }

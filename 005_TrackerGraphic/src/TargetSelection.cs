@@ -33,7 +33,11 @@ namespace TrackerGraphic
 			if(size.Height > 0 && size.Width > 0 )
 			{
 				_rectangle = new Rectangle( _startPosition , size);
-				// Nothing in this class assigns _selectedTarget, so the event receives it as null.
+				// The selected image is cut from the stored original, clipped to it. It is null where
+				// there is no original (a live picture box with no frame yet) or no overlap with it.
+				Rectangle part = _orginalImage == null ? Rectangle.Empty
+					: Rectangle.Intersect(_rectangle , new Rectangle(Point.Empty , _orginalImage.Size));
+				_selectedTarget = part.IsEmpty ? null : _orginalImage.Clone(part , _orginalImage.PixelFormat);
 				this.OnSelected(_selectedTarget , _rectangle);
 			}
 		}
@@ -76,9 +80,9 @@ namespace TrackerGraphic
             Rectangle rec;
             var widthMatch = bmp.Width.Equals(wholeImage.Width);
             var heightMatch = bmp.Height.Equals(wholeImage.Height);
-            // Both width and height must differ from the whole image; if only one differs, the
-            // full-image rectangle is used.
-            if (!widthMatch && !heightMatch)
+            // If either width or height differs from the whole image, bmp is the search image and
+            // the rectangle is made relative to it.
+            if (!widthMatch || !heightMatch)
             {
                 rec = RecalculateToSearchingArea(area, area.ObjectArea.Center);
             }
@@ -96,7 +100,7 @@ namespace TrackerGraphic
             var heightMatch = bmp.Height.Equals(wholeImage.Height);
             Rectangle rec;
             CheckBounds(ref wholeImage, area);
-            if (!widthMatch && !heightMatch)
+            if (!widthMatch || !heightMatch)
             {
                 // Turns the target position into coordinates relative to bmp, taking
                 // searchLocation as the position of bmp inside the whole image.
@@ -122,8 +126,8 @@ namespace TrackerGraphic
             start.X = center.X / area.ObjectArea.AreaRectangle.Width;
             start.Y = center.Y / area.ObjectArea.AreaRectangle.Height;
 
-            int ratio = area.SearchingAreaRatio;
-            Point stop = new Point(center.X + ratio / 2, center.Y + ratio / 2);
+            // The centre relative to the search image, which starts at the searching area.
+            Point stop = new Point(center.X - area.SearchingArea.UpperLeftCorner.X, center.Y - area.SearchingArea.UpperLeftCorner.Y);
             Point startPos = new Point(stop.X - area.ObjectArea.AreaRectangle.Width / 2, stop.Y - area.ObjectArea.AreaRectangle.Height / 2);
             Rectangle rectangle = new Rectangle(startPos, area.ObjectArea.AreaRectangle.Size);
             return rectangle;

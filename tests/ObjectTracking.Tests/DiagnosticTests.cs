@@ -69,6 +69,13 @@ namespace ObjectTracking.Tests
             Assert.Equal(new[] { "5", "0" }, new[] { report[distances + 1], report[distances + 2] });
             Assert.Contains("12", report);
             Assert.Equal("SECOND", File.ReadAllLines(Path.Combine(_directory, "1.txt"))[0]);
+
+            // With 0.txt deleted, one file is left, yet 1.txt is taken: the next report is 2.txt.
+            File.Delete(Path.Combine(_directory, "0.txt"));
+            diagnostic.AddPositionSet(new Point(1, 1), new Point(1, 1));
+            diagnostic.Save("THIRD", area);
+            Assert.Equal("SECOND", File.ReadAllLines(Path.Combine(_directory, "1.txt"))[0]);
+            Assert.Equal("THIRD", File.ReadAllLines(Path.Combine(_directory, "2.txt"))[0]);
         }
 
         [Fact]
@@ -103,6 +110,14 @@ namespace ObjectTracking.Tests
                         marked |= saved.GetPixel(x, y).G > 200 && saved.GetPixel(x, y).R > 120;
                 Assert.True(marked);
             }
+
+            // Frames that come after the save go to the next folder, without the saved ones.
+            Bitmap next = TrackerTests.Frame(116, 88);
+            tracker.Tracking(ref next);
+            string second = Path.Combine(root, "2");
+            Assert.True(PumpUntil(() => Directory.Exists(second) && Directory.GetFiles(second).Length > 0, 10000));
+            Assert.True(File.Exists(Path.Combine(second, "frame 5 iter 0.jpg")));
+            Assert.False(File.Exists(Path.Combine(second, "frame 2 iter 0.jpg")));
         }
 
         [Fact]

@@ -72,6 +72,75 @@ namespace ObjectTracking.Tests
             form.Dispose();
         }
 
+        private static void Raise(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(control, new object[] { e });
+        }
+
+        [Fact]
+        public void IntervalKeysStepANumberAndLeaveOtherTextAlone()
+        {
+            ObjectTrackingForm form = new ObjectTrackingForm();
+            form.Show();
+            TextBox interval = Find<TextBox>(form, "txeTimerInterval");
+            interval.Text = "24";
+            Raise(interval, "OnKeyDown", new KeyEventArgs(Keys.Up));
+            Assert.Equal("25", interval.Text);
+            foreach (string text in new[] { "", "abc" })
+            {
+                interval.Text = text;
+                Raise(interval, "OnKeyDown", new KeyEventArgs(Keys.Up));
+                Raise(interval, "OnKeyDown", new KeyEventArgs(Keys.Down));
+                Assert.Equal(text, interval.Text);
+            }
+            form.Dispose();
+        }
+
+        [Fact]
+        public void MarkTargetWithAnEmptyBoxAndNoTargetYetDoesNothing()
+        {
+            ObjectTrackingForm form = new ObjectTrackingForm();
+            form.Show();
+            Button mark = Find<Button>(form, "btnMark");
+            mark.Visible = true;
+            mark.PerformClick();
+            Assert.False(form.IsPlaying);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void LiveTrackingGoesOnWhenTheIntervalChanges()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            for (int i = 1; i <= 2; i++)
+                TrackerTests.Frame(100 + i, 80).Save(Path.Combine(folder, i + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+            Environment.SetEnvironmentVariable("CAMERA_FRAMES", folder);
+            ObjectTrackingForm form = new ObjectTrackingForm();
+            try
+            {
+                form.Show();
+                Find<TabControl>(form, "tcSource").SelectedTab = Find<TabPage>(form, "tpRealTimeOT");
+                PictureBox live = Find<PictureBox>(form, "pictureBoxRealTracking");
+                Assert.True(DiagnosticTests.PumpUntil(() => live.Image != null, 5000));
+                Raise(live, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 80, 0));
+                Raise(live, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 140, 120, 0));
+                Assert.True(form.IsPlaying);
+
+                Find<TextBox>(form, "txeTimerInterval").Text = "30";
+                Assert.True(form.IsPlaying);
+                Find<Button>(form, "btnStart").PerformClick();
+                Assert.False(form.IsPlaying);
+            }
+            finally
+            {
+                form.Close();
+                Environment.SetEnvironmentVariable("CAMERA_FRAMES", null);
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void CameraFramesArriveAtTheChosenResolution()
         {
@@ -95,6 +164,13 @@ namespace ObjectTracking.Tests
                 Assert.True(DiagnosticTests.PumpUntil(() => captured != null, 5000));
                 Assert.Equal(new Size(320, 240), captured.Size);
                 Assert.True(capturer.IsRunning);
+
+                // Stopped, then started again: the frames come again.
+                capturer.Stop();
+                Assert.True(DiagnosticTests.PumpUntil(() => !capturer.IsRunning, 5000));
+                captured = null;
+                capturer.Start();
+                Assert.True(DiagnosticTests.PumpUntil(() => captured != null, 5000));
             }
             finally
             {

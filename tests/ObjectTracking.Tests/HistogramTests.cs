@@ -1,4 +1,6 @@
+using System.Configuration;
 using System.Drawing;
+using System.Drawing.Imaging;
 using RGBHistogramGenerator;
 using RGBHistogramGenerator.Enumerations;
 using TrackerGraphic;
@@ -43,6 +45,39 @@ namespace ObjectTracking.Tests
             Assert.Equal(new Point(12, 6), DistributionCalculator.GetCentroidPosition(Block()).CentroidPosition);
             Assert.Equal(new Point(12, 6), DistributionCalculator.GetDistributionData(new HistogramUnweighted(6, 6, 6), Block()).CentroidPosition);
             Assert.Equal(new Point(12, 6), DistributionCalculator.GetDistributionInformations(Block()).CentroidPosition);
+        }
+
+        [Fact]
+        public void ThresholdedCentroidKeepsTheCoordinatesOfPaddedRows()
+        {
+            // With 24 bits a pixel, a row of 7 pixels takes 21 bytes and is padded to 24.
+            ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(DistributionCalculator).Assembly
+                .GetType("RGBHistogramGenerator.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["PixelFormat"] = PixelFormat.Format24bppRgb;
+            try
+            {
+                Bitmap padded = new Bitmap(7, 2);
+                padded.SetPixel(6, 1, Color.White);
+                Assert.Equal(new Point(6, 1), DistributionCalculator.GetCentroidPosition(padded).CentroidPosition);
+            }
+            finally
+            {
+                settings["PixelFormat"] = PixelFormat.Format32bppArgb;
+            }
+        }
+
+        [Fact]
+        public void DistributionDataKeepsFarMomentsAndGivesTheAngleInRadians()
+        {
+            Bitmap wide = new Bitmap(3000, 2);
+            wide.SetPixel(2999, 0, Color.White);
+            Assert.Equal(255f * 2999 * 2999, DistributionCalculator.GetDistributionData(new HistogramUnweighted(6, 6, 6), wide).SecondMomentX);
+            Assert.Equal(255f * 2999 * 2999, DistributionCalculator.GetCentroidPosition(wide).SecondMomentX);
+
+            // Centroid (10,10), variances 4 and 1, covariance 1.5: the axis is at atan(3 / 3) / 2.
+            DistributionData data = new DistributionData(256, 2560, 2560, 101.5f * 256, 104 * 256, 101 * 256);
+            Assert.Equal(System.Math.PI / 8, data.AngleInRadians, 4);
+            Assert.Equal(22.5, data.AngleInDegrees, 2);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Windows.Forms;
 using RGBHistogramGenerator;
 using RGBHistogramGenerator.Enumerations;
 using Tracker;
@@ -68,7 +69,7 @@ namespace ObjectTracking.Tests
 
         [Theory]
         [InlineData(2, 1)]
-        [InlineData(1, 2)]
+        [InlineData(1, 1)]
         public void TrackerOutOfIterationsReportsTheIterationsThatRan(int trackerIndex, int reported)
         {
             Bitmap first = Frame(100, 80);
@@ -81,6 +82,35 @@ namespace ObjectTracking.Tests
             tracker.Tracking(ref frame);
 
             Assert.Equal(reported, iterations);
+        }
+
+        [Fact]
+        public void SelectionAndSearchImageSamplesCutTheTarget()
+        {
+            Bitmap whole = Frame(100, 80);
+            TargetSelection selection = new TargetSelection(whole);
+            Bitmap selected = null;
+            selection.OnTargetSelected += (sender, e) => selected = e.SelectedObject;
+            selection.OnMouseDown(null, new MouseEventArgs(MouseButtons.Left, 1, 100, 80, 0));
+            selection.OnMouseUp(null, new MouseEventArgs(MouseButtons.Left, 1, 140, 120, 0));
+            Assert.Equal(new Size(40, 40), selected.Size);
+            Assert.Equal(whole.GetPixel(139, 119), selected.GetPixel(39, 39));
+
+            // The search image is the searching area cut from the whole image: 80x80 around a
+            // 40x40 target, and a 320x80 strip around a 160x40 one (only its height differs).
+            TargetArea square = new TargetArea(new Point(100, 80), new Point(140, 120));
+            Bitmap search = whole.Clone(square.SearchingArea.AreaRectangle, whole.PixelFormat);
+            Bitmap sample = TargetSelection.GetImageSample(ref search, square, ref whole);
+            Assert.Equal(Color.FromArgb(220, 20, 20).ToArgb(), sample.GetPixel(39, 39).ToArgb());
+
+            TargetArea wide = new TargetArea(new Point(80, 80), new Point(240, 120));
+            Bitmap strip = whole.Clone(wide.SearchingArea.AreaRectangle, whole.PixelFormat);
+            Assert.Equal(new Size(320, 80), strip.Size);
+            sample = TargetSelection.GetImageSample(ref strip, wide, ref whole);
+            Assert.Equal(whole.GetPixel(100, 80), sample.GetPixel(20, 0));
+            Assert.Equal(whole.GetPixel(99, 80), sample.GetPixel(19, 0));
+            sample = TargetSelection.GetImageSample(ref strip, new Point(0, 60), square, ref whole);
+            Assert.Equal(Color.FromArgb(220, 20, 20).ToArgb(), sample.GetPixel(39, 39).ToArgb());
         }
     }
 }

@@ -52,6 +52,13 @@ namespace Diagnostic {
                 // still ends in ".jpg".
                 backProjection.Save(Path.Combine(_folderPath, GenerateLabel(true, _imageCoutner)));
             }
+            if (!size.IsEmpty) {
+                // The thumbnails made above are released; the caller's bitmaps stay as they are.
+                trackingW.Dispose();
+                if (backProjection != null) {
+                    backProjection.Dispose();
+                }
+            }
         }
 
         /// <summary>

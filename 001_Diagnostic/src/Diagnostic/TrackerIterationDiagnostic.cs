@@ -45,10 +45,12 @@ namespace Diagnostic {
         }
 
         private Bitmap MarkTarget(Bitmap frame, TargetArea area) {
-            Graphics gfx = Graphics.FromImage(frame);
             // Draws on the bitmap passed in, so the caller's frame is changed and stays referenced
             // in the list.
-            gfx.DrawRectangle(_targetPen, area.ObjectArea.AreaRectangle);
+            using (Graphics gfx = Graphics.FromImage(frame))
+            {
+                gfx.DrawRectangle(_targetPen, area.ObjectArea.AreaRectangle);
+            }
             return frame;
         }
 
@@ -88,6 +90,10 @@ namespace Diagnostic {
                 current = _framesList[i];
                 current.Save(savePath, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
+            // Saved frames are let go, so frames that arrive after this save go to the next folder
+            // alone.
+            _framesList.Clear();
+            _names.Clear();
         }
         /// <summary>
         /// Draws into a fixed 640x480 bitmap and disposes the input, so the caller must not use bmp

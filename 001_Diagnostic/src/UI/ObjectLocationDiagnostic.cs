@@ -277,8 +277,13 @@ namespace UI
                 }
                 int ammountOfFiles = diretory.GetFiles().Length;
                 // The name is the count of files already present, e.g. 2 existing files gives
-                // "2.txt". Counting starts at 0, unlike the image folders.
+                // "2.txt", or the next number not taken when an earlier report was deleted.
+                // Counting starts at 0, unlike the image folders.
                 newFile = System.IO.Path.Combine(path, ammountOfFiles.ToString() + ".txt");
+                while (File.Exists(newFile))
+                {
+                    newFile = System.IO.Path.Combine(path, (++ammountOfFiles).ToString() + ".txt");
+                }
                 FileInfo file = new FileInfo(newFile);
                 FileStream fileStream = file.Create();
                 fileStream.Close();

@@ -334,9 +334,12 @@ namespace RGBHistogramGenerator
         {
             if (txtTopLeft.Text == string.Empty)
             {
-                // When the box is empty, the previous target area is reused. This needs an earlier
-                // selection, because _area is otherwise null.
-                this.selection_OnTargetSelected(null, new TargetSelectionEventArgs(null, new Rectangle(_area.ObjectArea.UpperLeftCorner, new Size(_area.ObjectArea.Width, _area.ObjectArea.Height))));
+                // When the box is empty, the previous target area is reused; with no earlier
+                // selection there is none, and nothing is marked.
+                if (_area != null)
+                {
+                    this.selection_OnTargetSelected(null, new TargetSelectionEventArgs(null, new Rectangle(_area.ObjectArea.UpperLeftCorner, new Size(_area.ObjectArea.Width, _area.ObjectArea.Height))));
+                }
                 return;
             }
             // The expected format is "x1,y1;x2,y2". With no ';' the same point is used for both
@@ -471,8 +474,10 @@ namespace RGBHistogramGenerator
 
                 // In live mode the rectangle is drawn on the control surface rather than into the
                 // bitmap. The next captured frame overwrites it.
-                Graphics g = (sender as PictureBox).CreateGraphics();
-                g.DrawRectangle(_penObject, x, y, e.X - x, e.Y - y);
+                using (Graphics g = (sender as PictureBox).CreateGraphics())
+                {
+                    g.DrawRectangle(_penObject, x, y, e.X - x, e.Y - y);
+                }
             }
         }
 
@@ -644,9 +649,13 @@ namespace RGBHistogramGenerator
         /// </summary>
         private void IncreaseSpeed()
         {
-            // Non-numeric text makes Convert.ToInt32 throw. The new value goes through the
+            // Empty or non-numeric text is left as it is. The new value goes through the
             // TextChanged handler, which applies it and restarts playback.
-            int speed = Convert.ToInt32(txeTimerInterval.Text);
+            int speed;
+            if (!int.TryParse(txeTimerInterval.Text, out speed))
+            {
+                return;
+            }
             txeTimerInterval.Text = ++speed + "";
         }
 
@@ -655,7 +664,11 @@ namespace RGBHistogramGenerator
         /// </summary>
         private void DecreaseSpeed()
         {
-            int speed = Convert.ToInt32(txeTimerInterval.Text);
+            int speed;
+            if (!int.TryParse(txeTimerInterval.Text, out speed))
+            {
+                return;
+            }
             // Decreasing to 0 or below is handled by SenderInterval, which falls back to the
             // default interval.
             txeTimerInterval.Text = --speed + "";
@@ -969,16 +982,22 @@ namespace RGBHistogramGenerator
             Bitmap bitmap;
             int tmpCounter = _imageCounter;
             // The first frame is 0.jpg when present, otherwise 1.jpg. If neither exists,
-            // Image.FromFile throws FileNotFoundException.
+            // Image.FromFile throws FileNotFoundException. The loaded file is released once copied.
             if (File.Exists(_path + tmpCounter + FILENAME_EXTENSION))
             {
-                bitmap = new Bitmap(Image.FromFile(_path + tmpCounter + FILENAME_EXTENSION));
+                using (Image image = Image.FromFile(_path + tmpCounter + FILENAME_EXTENSION))
+                {
+                    bitmap = new Bitmap(image);
+                }
             }
             else
             {
                 // tmpCounter is a local copy, so _imageCounter stays unchanged when the sequence
                 // starts at 1.
-                bitmap = new Bitmap(Image.FromFile(_path + ++tmpCounter + FILENAME_EXTENSION));
+                using (Image image = Image.FromFile(_path + ++tmpCounter + FILENAME_EXTENSION))
+                {
+                    bitmap = new Bitmap(image);
+                }
             }
 
             SetPictureBox(pictureBoxTracker, bitmap);
@@ -1015,9 +1034,13 @@ namespace RGBHistogramGenerator
 
             // Calling the toggle twice restarts playback so the timer picks up the new interval;
             // when stopped it starts and stops again, leaving it stopped. Both calls are needed to
-            // return to the original play state.
-            btnStart_Click(sender, e);
-            btnStart_Click(sender, e);
+            // return to the original play state. Live tracking is not toggled, since its Stop
+            // drops the tracker; the running timer takes the new interval as it is set.
+            if (!_isRealTrackingRunning)
+            {
+                btnStart_Click(sender, e);
+                btnStart_Click(sender, e);
+            }
         }
 
         /// <summary>
@@ -1097,9 +1120,7 @@ namespace RGBHistogramGenerator
             {
                 _isRealTrackingRunning = true;
                 // Setting the interval text fires the TextChanged handler, which applies a 1 ms
-                // timer interval and toggles Start/Stop twice before the tracker below exists.
-                // Start returns early while the tracker is null, so that toggle has no effect
-                // here.
+                // timer interval; with real-time tracking running it does not toggle Start/Stop.
                 txeTimerInterval.Text = "1";
 
                 InitializeTracker(pictureBoxRealTracking, area);
@@ -1114,8 +1135,10 @@ namespace RGBHistogramGenerator
         /// </summary>
         private void InitializeTracker(PictureBox pictureBox, AdaptiveTargetArea ata)
         {
-            Graphics pictG = pictureBox.CreateGraphics();
-            pictG.DrawRectangle(_penObject, ata.ObjectArea.AreaRectangle);
+            using (Graphics pictG = pictureBox.CreateGraphics())
+            {
+                pictG.DrawRectangle(_penObject, ata.ObjectArea.AreaRectangle);
+            }
 
             Bitmap image = pictureBox.Image as Bitmap;
             HistogramType selectedHistogram = (HistogramType)cbHistogramType.SelectedItem;
@@ -1279,12 +1302,15 @@ namespace RGBHistogramGenerator
                 }
             }));
 
-            // The picture box is locked while its image is swapped because frames can arrive from
-            // the capture thread.
-            lock (pictBox)
+            // The image is swapped on the UI thread, because frames can arrive from the capture
+            // thread.
+            pictBox.Invoke(new MethodInvoker(() =>
             {
-                pictBox.Image = bmp;
-            }
+                lock (pictBox)
+                {
+                    pictBox.Image = bmp;
+                }
+            }));
         }
 
         /// <summary>
@@ -1309,14 +1335,24 @@ namespace RGBHistogramGenerator
             // loaded or captured before this runs.
             _selection = new TargetSelection(pictureBox.Image as Bitmap);
 
-            // Handlers are added on each call and never removed, so each call adds more handlers
-            // to the same picture box. The MouseDown handler is also added twice here, so
-            // OnMouseDown runs twice per press.
-            pictureBox.MouseDown += (sender, e) => { _selection.OnMouseDown(sender, e); };
-            pictureBox.MouseDown += (sender, e) => { _selection.OnMouseDown(sender, e); };
-            pictureBox.MouseUp += (sender, e) => { _selection.OnMouseUp(sender, e); };
+            // Removing the handlers before adding them keeps one of each on the picture box, however
+            // often this runs; they pass the mouse on to the current selection.
+            pictureBox.MouseDown -= selection_MouseDown;
+            pictureBox.MouseDown += selection_MouseDown;
+            pictureBox.MouseUp -= selection_MouseUp;
+            pictureBox.MouseUp += selection_MouseUp;
 
             _selection.OnTargetSelected += new TargetSelection.TargetSelectionHandler(this.selection_OnTargetSelected);
+        }
+
+        private void selection_MouseDown(object sender, MouseEventArgs e)
+        {
+            _selection.OnMouseDown(sender, e);
+        }
+
+        private void selection_MouseUp(object sender, MouseEventArgs e)
+        {
+            _selection.OnMouseUp(sender, e);
         }
 
         /// <summary>

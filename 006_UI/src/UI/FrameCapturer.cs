@@ -168,8 +168,10 @@ namespace UI
         private void Reset()
         {
             // Zeroing the count forces the next tick to report the current devices again, unless
-            // none are connected.
+            // none are connected. The tick handler is attached again in case Stop detached it.
             _devicesCount = 0;
+            _camDetector.Tick -= new EventHandler(m_camDetector_Tick);
+            _camDetector.Tick += new EventHandler(m_camDetector_Tick);
             _camDetector.Start();
         }
 
@@ -247,18 +249,25 @@ namespace UI
             Bitmap bmp = e.Frame.Clone() as Bitmap;
 
             // Frames are scaled to 320x240 or 640x480 when their size differs; for example, a
-            // 1280x720 frame becomes 640x480 without keeping its aspect ratio.
+            // 1280x720 frame becomes 640x480 without keeping its aspect ratio. The copy that the
+            // thumbnail replaces is released.
             if (IsDefaultResoulutionSelected)
             {
                 // check frame size, and retrieve thumbnail of suitable size
                 if (e.Frame.Width != 320 || e.Frame.Height != 240)
+                {
+                    bmp.Dispose();
                     bmp = e.Frame.GetThumbnailImage(320, 240, null, IntPtr.Zero) as Bitmap;
+                }
             }
             else
             {
                 // check frame size, and retrieve thumbnail of suitable size
                 if (e.Frame.Width != 640 || e.Frame.Height != 480)
+                {
+                    bmp.Dispose();
                     bmp = e.Frame.GetThumbnailImage(640, 480, null, IntPtr.Zero) as Bitmap;
+                }
             }
 
             // raise the event
@@ -282,7 +291,10 @@ namespace UI
         /// </summary>
         public void Start()
         {
-            // start capturing from the device
+            // start capturing from the device; the frame handler is attached again in case Stop
+            // detached it
+            _vcDevice.NewFrame -= new NewFrameEventHandler(m_vcDevice_NewFrame);
+            _vcDevice.NewFrame += new NewFrameEventHandler(m_vcDevice_NewFrame);
 
             if (!_vcDevice.IsRunning && _vcDevice.Source != null)
                 _vcDevice.Start();
@@ -298,8 +310,7 @@ namespace UI
             {
                 // stop tracking for new devices connected
                 _camDetector.Stop();
-                // Detaching the handlers means a later Start produces no frames and no device
-                // scans from this instance.
+                // The handlers are detached here; Start and Reset attach them again.
                 _camDetector.Tick -= new EventHandler(m_camDetector_Tick);
 
                 _vcDevice.NewFrame -= new NewFrameEventHandler(m_vcDevice_NewFrame);
