@@ -35,10 +35,8 @@ namespace RGBHistogramGenerator
 
         private static void ResetFields()
         {
-            float defaultValue = 0f;
-            
             firstMomentXY = secondMomentY = secondMomentX = 
-                firstMomentY = firstMomentX = zeroMoment = defaultValue;
+                firstMomentY = firstMomentX = zeroMoment = 0f;
         }
 
         public static Point GetCentroidPosition(Bitmap sourceImage, 

@@ -30,7 +30,7 @@ namespace RGBHistogramGenerator
 			int bitmapHeight = backProjection.Height;
 
 			//promenne se zamerenim na zpracovani
-			int moreThan8bits = Image.GetPixelFormatSize( RGBHistogramGenerator.Properties.Settings.Default.PixelFormat ) / 8;
+			int bytesPerPixel = Image.GetPixelFormatSize( RGBHistogramGenerator.Properties.Settings.Default.PixelFormat ) / 8;
 			int stride = GetStride( bitmapWidth, RGBHistogramGenerator.Properties.Settings.Default.PixelFormat );
 			byte[] bgrOrderedArray = new byte[ bitmapHeight * stride ];
 			#endregion
@@ -46,13 +46,13 @@ namespace RGBHistogramGenerator
 			int indexX = 0;
 			int indexY = 0;
 			// Only the first byte of each pixel is tested, which is blue in BGR order.
-			for ( int i = 0; i < bgrOrderedArray.Length; i += moreThan8bits )
+			for ( int i = 0; i < bgrOrderedArray.Length; i += bytesPerPixel )
 			{
 				// Bytes past width times bytes per pixel are row padding, not pixels.
-				if ( bgrOrderedArray[ i ] > binaryThreshold && i % stride < bitmapWidth * moreThan8bits )
+				if ( bgrOrderedArray[ i ] > binaryThreshold && i % stride < bitmapWidth * bytesPerPixel )
 				{
 					// The position comes from the stride, so padded rows keep their coordinates.
-					indexX = ( i % stride ) / moreThan8bits;
+					indexX = ( i % stride ) / bytesPerPixel;
 					indexY = i / stride;
 
 					// Float products, so coordinates of a few thousand pixels do not overflow an int.
@@ -111,7 +111,7 @@ namespace RGBHistogramGenerator
 
 			//now we can loop through each pixel quickly
 			int backProjectionDataWidth = data.Width;
-			int backProjectionDataHeigth = data.Height;
+			int backProjectionDataHeight = data.Height;
 			int dataStride = data.Stride;
 			int bpDataStride = bpData.Stride;
 
@@ -124,7 +124,7 @@ namespace RGBHistogramGenerator
 				int* bpDataCol;
 				int intValue;
 
-				for ( int y = 0; y < backProjectionDataHeigth; ++y )
+				for ( int y = 0; y < backProjectionDataHeight; ++y )
 				{
 					backProjectionCol = (int*)( (byte*)data.Scan0 + ( y * dataStride ) );
 					bpDataCol = (int*)( (byte*)bpData.Scan0 + ( y * bpDataStride ) );
@@ -174,7 +174,7 @@ namespace RGBHistogramGenerator
 		{
 			//zpracovani pixelu po int words, moznost odebrat pixel
 			int bytesPerPixel = Image.GetPixelFormatSize( pixelFormat ) / 8;
-			int nak = 0;
+			int stride = 0;
 
 			//nasobeni 'pixelu' na radku - bytu na radku
 			//pokud je vysledek vetsi nez 4, pak neni nutne po int wordu
@@ -190,9 +190,9 @@ namespace RGBHistogramGenerator
 			//na radku a na prvni pozici je nutne tuto hodnotu navysit
 
 			int extendedPixels = ( ( bitmapWidth * 8 ) * bytesPerPixel ) % 32;
-			nak = ( firstLocation * 4 ) + ( extendedPixels > 0 ? 4 : 0 );
+			stride = ( firstLocation * 4 ) + ( extendedPixels > 0 ? 4 : 0 );
 
-			return nak;
+			return stride;
 		}
 		#endregion
 	}

@@ -118,7 +118,7 @@ namespace RGBHistogramGenerator
 			this._centroidPosition = DistributionCalculator.GetCentroidPosition( _zeroMoment, this._firstMomentX, this._firstMomentY );
 			// Order matters: the angle and size read the centroid set above, and CalculateSize
 			// overwrites _angle again.
-			CalculatAngle();
+			CalculateAngle();
 			CalculateSize();
 			this._size = GetWindowSize();
     }
@@ -144,7 +144,7 @@ namespace RGBHistogramGenerator
 
 		/// <summary>
 		/// Recomputes centroid and size from the stored moments but not the angle from
-		/// CalculatAngle; the angle comes from CalculateSize.
+		/// CalculateAngle; the angle comes from CalculateSize.
 		/// </summary>
 		public DistributionData GetDistributionData()
 		{
@@ -174,17 +174,7 @@ namespace RGBHistogramGenerator
 		}
 
 
-		private float ToRadians( float angle )
-		{
-			return (float)( angle * 0.017453292519943295 );
-		}
-
-		private float ToDegrees( float angle )
-		{
-			return (float)( angle*57.29577951308232 );
-		}
-
-		private void CalculatAngle()
+		private void CalculateAngle()
 		{
 			int x = _centroidPosition.X;
 			int y = _centroidPosition.Y;
@@ -197,9 +187,6 @@ namespace RGBHistogramGenerator
 			// When b equals c the division gives infinity or NaN, and Atan of infinity gives pi/2,
 			// so the angle is pi/4 at most in magnitude.
 			_angle = (float)( Math.Atan( a / ( b - c ) ) / 2 );
-
-			float radians = ToRadians( (float)_angle );
-			float degrees = ToDegrees( (float)_angle );
 		}
 
 		/// <summary>
@@ -224,8 +211,8 @@ namespace RGBHistogramGenerator
 			//this could be calculated inside of the image
 			double temp3 = Math.Sqrt( _zeroMoment / 256.0 ) * COEFICITN_SIZE;
 			double distributionHeight = Math.Sqrt( temp1 / temp2 ) * temp3;
-			double distriutionWidth = Math.Sqrt( temp2 / temp1 ) * temp3;
-			_distributionSize = new Size( (int)distriutionWidth, (int)distributionHeight );
+			double distributionWidth = Math.Sqrt( temp2 / temp1 ) * temp3;
+			_distributionSize = new Size( (int)distributionWidth, (int)distributionHeight );
 		}
 
 		private Size GetWindowSize()

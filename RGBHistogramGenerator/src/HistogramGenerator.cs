@@ -116,12 +116,12 @@ namespace RGBHistogramGenerator
 		#region GenerateCandidatesMethod
 		private void GenerateCandidates( int NumberOfRedBins,
 																			 int NumberOfGreenBins,
-																			 int NumberOfBluedBins,
+																			 int NumberOfBlueBins,
 																			 ref Bitmap bmp )
 		{
 			HistogramUnweighted candidate = new HistogramUnweighted( NumberOfRedBins,
 																															 NumberOfGreenBins,
-																															 NumberOfBluedBins );
+																															 NumberOfBlueBins );
 			candidate.CalculateHistogram( ref bmp );
 			_candidateHistogram = candidate;
 		}
@@ -130,7 +130,7 @@ namespace RGBHistogramGenerator
 		#region GenerateTargetMethod
 		private void GenerateTarget( int NumberOfRedBins,
 																	 int NumberOfGreenBins,
-																	 int NumberOfBluedBins,
+																	 int NumberOfBlueBins,
 																	 ref Bitmap bmp, TargetArea area )
 		{
 			switch ( _generatorType )
@@ -138,14 +138,14 @@ namespace RGBHistogramGenerator
 				case HistogramType.Unweighted:
 					HistogramUnweighted histogram = new HistogramUnweighted( NumberOfRedBins,
 																															 NumberOfGreenBins,
-																															 NumberOfBluedBins );
+																															 NumberOfBlueBins );
 					histogram.CalculateHistogram( ref bmp );
 					_targetHistogram = histogram;
 					break;
 				case HistogramType.KernelBased:
 					HistogramKernelBased khistogram = new HistogramKernelBased( NumberOfRedBins,
 																																			NumberOfGreenBins,
-																																			NumberOfBluedBins );
+																																			NumberOfBlueBins );
 					khistogram.CalculateHistogram( ref bmp );
 					_targetHistogram = khistogram;
 					break;
@@ -158,7 +158,7 @@ namespace RGBHistogramGenerator
 					{
 						HistogramWeighted histogramWeighted = new HistogramWeighted( NumberOfRedBins,
 																																				NumberOfGreenBins,
-																																				NumberOfBluedBins,
+																																				NumberOfBlueBins,
 																																				area,
 																																				new KernelProfileCalculation( KernelProfilesLibrary.EpanchikovKernel ),
 																																				new KernelProfileCalculation( KernelProfilesLibrary.EpanchikovKernel ) );
@@ -176,12 +176,12 @@ namespace RGBHistogramGenerator
 
 		private void GenerateWholeImage( int NumberOfRedBins,
 																			 int NumberOfGreenBins,
-																			 int NumberOfBluedBins,
+																			 int NumberOfBlueBins,
 																			 ref Bitmap bmp )
 		{
 			HistogramUnweighted histogram = new HistogramUnweighted( NumberOfRedBins,
 																															 NumberOfGreenBins,
-																															 NumberOfBluedBins );
+																															 NumberOfBlueBins );
 			histogram.CalculateHistogram( ref bmp );
 			_wholeImageHistogram = histogram;
 		}

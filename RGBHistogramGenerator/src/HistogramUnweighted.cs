@@ -69,9 +69,9 @@ namespace RGBHistogramGenerator
 		{
 			// Shared fields are reused for the bin indices, so one instance must not be used from
 			// several threads at once.
-			_R = (int)red / _coloursPerRed;
-			_G = (int)green / _coloursPerGreen;
-			_B = (int)blue / _coloursPerBlue;
+			_R = red / _coloursPerRed;
+			_G = green / _coloursPerGreen;
+			_B = blue / _coloursPerBlue;
 
 			// Bins that do not divide 256 leave a remainder: with 3 bins the width is 85 and value
 			// 255 maps to 3, clamped to bin 2.
@@ -99,7 +99,7 @@ namespace RGBHistogramGenerator
 
 		public override BaseHistogram CalculateHistogram( ref Bitmap bmp )
 		{
-			int ccc = 0;
+			int pixelCount = 0;
 			BitmapData bmpData;
 			//32 bits per pixel
 			bmpData = bmp.LockBits( new Rectangle( 0, 0, bmp.Width, bmp.Height ), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb );
@@ -115,14 +115,14 @@ namespace RGBHistogramGenerator
 						BackProjection.IntArgbToByteValues( pos, out r, out g, out b );
 						AddColorValue( r, g, b, 1.0f );
 						pos++;
-						ccc++;
+						pixelCount++;
 					}
 				}
 			}
 			bmp.UnlockBits( bmpData );
 			// Divides by the pixel count, so a histogram of 100 pixels with 25 in one bin stores
 			// 0.25 there.
-			NormaliseHistogram( (float)ccc );
+			NormaliseHistogram( pixelCount );
 			return this;
 		}
 
@@ -134,9 +134,9 @@ namespace RGBHistogramGenerator
 
 		public override float GetColorFrequency( byte red, byte green, byte blue )
 		{
-			_R = (int)red / _coloursPerRed;
-			_G = (int)green / _coloursPerGreen;
-			_B = (int)blue / _coloursPerBlue;
+			_R = red / _coloursPerRed;
+			_G = green / _coloursPerGreen;
+			_B = blue / _coloursPerBlue;
 			return HistogramArray[ ValidateBins( _R, NumberOfBinsRed ),
 														 ValidateBins( _G, NumberOfBinsGreen ),
 														 ValidateBins( _B, NumberOfBinsBlue ) ];

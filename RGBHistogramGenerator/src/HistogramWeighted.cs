@@ -26,7 +26,7 @@ namespace RGBHistogramGenerator
 		/// <summary>
 		/// Urceni oblasti pro vypocet histogramu a pro mapu vah
 		/// </summary>
-		private TargetArea m_targetArea;
+		private TargetArea _targetArea;
 		private KernelProfileCalculation _kernelForeground;//funkce pro foreground
 		private KernelProfileCalculation _kernelBackground; //funkce pro background
 
@@ -74,7 +74,7 @@ namespace RGBHistogramGenerator
     /// </summary>
 		public HistogramWeighted( int red, int green, int blue, TargetArea targetArea ) : base( red, green, blue )
     {
-      this.m_targetArea = targetArea;
+      this._targetArea = targetArea;
       }
 
 		private HistogramWeighted( int red, int green, int blue ) : base( red, green, blue )
@@ -123,8 +123,8 @@ namespace RGBHistogramGenerator
 
 						// Pixel coordinates are shifted by the searching area corner so they are
 						// compared with the object area in frame coordinates.
-						if ( m_targetArea.ObjectArea.Contains( (int)( j + m_targetArea.SearchingArea.UpperLeftCorner.X ),
-															(int)( i + m_targetArea.SearchingArea.UpperLeftCorner.Y ) ) )
+						if ( _targetArea.ObjectArea.Contains( j + _targetArea.SearchingArea.UpperLeftCorner.X,
+															i + _targetArea.SearchingArea.UpperLeftCorner.Y ) )
 						{
 							if ( _kernelForeground != null )
 							{
@@ -159,7 +159,7 @@ namespace RGBHistogramGenerator
 			}
 			bmp.UnlockBits( _data );
 			// Helpers are released only after their array has been taken as this histogram's data.
-			CalculateWieghtedHistogram();
+			CalculateWeightedHistogram();
 			_targetHistogram = null;
 			_backgroundHistogram = null;
 			return this;
@@ -173,7 +173,7 @@ namespace RGBHistogramGenerator
 		/// rozdil bude v tom, ze dle zminky v textu o Bhatacharyi pro low level image processing nam histogramy zajisti
 		/// prijatelnou kvalitu pro zpracovani
 		/// </summary>
-		void CalculateWieghtedHistogram()
+		void CalculateWeightedHistogram()
 		{
 			// Background must be turned into weights first, because WeightForeground multiplies by
 			// them.
@@ -228,7 +228,7 @@ namespace RGBHistogramGenerator
 						// with minimum 0.1 give 1 and 0.25; empty bins get 1.
 						if ( background[ j, i, b ] > 0 )
 							newBackgroundEntry =
-								Math.Min((float)(smallestNonzero / background[j, i, b]), 1);
+								Math.Min(smallestNonzero / background[j, i, b], 1);
 						else
 							newBackgroundEntry = 1;
 						background[ j, i, b ] = newBackgroundEntry;

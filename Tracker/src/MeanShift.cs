@@ -51,7 +51,7 @@ namespace Tracker
         /// Area the next search starts from; Tracking writes the converged area back here so the
         /// next frame begins where this one ended.
         /// </summary>
-        private TargetArea _perviousArea;
+        private TargetArea _previousArea;
 
         private TargetArea _currentArea;
         /// <summary>
@@ -77,7 +77,7 @@ namespace Tracker
         /// <summary>
         /// Backing field for ScaleRatio, shared with the CAMShift subclasses.
         /// </summary>
-        private int m_ratio = DEFAULT_SCALE_RATIO;
+        private int _ratio = DEFAULT_SCALE_RATIO;
 
         public double DistributionsDistance
         {
@@ -110,11 +110,11 @@ namespace Tracker
         {
             get
             {
-                return _perviousArea;
+                return _previousArea;
             }
             protected set
             {
-                _perviousArea = value;
+                _previousArea = value;
             }
         }
         public HistogramGenerator HistogramGenerator
@@ -136,7 +136,7 @@ namespace Tracker
                 _maximumIterations = value;
             }
         }
-        private bool _isSimpleSimpleSizeCalculation = true;
+        private bool _isSimpleSizeCalculation = true;
         public Stopwatch StopWatch { get { return _stopWatch; } }
         /// <summary>
         /// Adaptation ratio is used when determining the size of correct object area
@@ -150,7 +150,7 @@ namespace Tracker
         {
             get
             {
-                return m_ratio;
+                return _ratio;
             }
             set
             {
@@ -158,7 +158,7 @@ namespace Tracker
                 // so callers must catch that type.
                 if (value < 0 || value > 100)
                     throw new FormatException();
-                m_ratio = value;
+                _ratio = value;
             }
         }
         /// <summary>
@@ -188,11 +188,11 @@ namespace Tracker
         {
             get
             {
-                return _isSimpleSimpleSizeCalculation;
+                return _isSimpleSizeCalculation;
             }
             set
             {
-                _isSimpleSimpleSizeCalculation = value;
+                _isSimpleSizeCalculation = value;
             }
         }
         #endregion
@@ -214,7 +214,7 @@ namespace Tracker
             // initalize histogram generator
             _histGenerator = new HistogramGenerator(type);
             // save current and previous area
-            _perviousArea = area;
+            _previousArea = area;
             // generate iamge sample area from screen bitmap
             if (type != HistogramType.Weighted)
                 _sample = TargetSelection.GetImageSample(ref bmp, area);
@@ -253,7 +253,7 @@ namespace Tracker
             for (int i = 0; i < _maximumIterations; i++)
             {
                 // pobierz do badania fragment obrazu
-                _sample = TargetSelection.GetImageSample(ref bmp, _perviousArea);
+                _sample = TargetSelection.GetImageSample(ref bmp, _previousArea);
                 // generaj histogram dla tego fragmentu
                 _histGenerator.GenerateHistogram(SourceType.Candidate, ref _sample);
                 // Only a centroid of exactly (0,0) skips RecalculateCentroidToArea and is passed to
@@ -265,24 +265,24 @@ namespace Tracker
                 {
                     // przesunięcie punktu o wektor x,y 
                     newLocation = DistributionCalculator.RecalculateCentroidToArea(newLocation,
-                        _perviousArea);
+                        _previousArea);
                 }
                 // Works on a copy so the previous area keeps its position for the convergence
                 // check below.
-                _currentArea = new AdaptiveTargetArea(_perviousArea);
+                _currentArea = new AdaptiveTargetArea(_previousArea);
                 _currentArea.OffSet(newLocation.X, newLocation.Y);
                 // When CheckBounds returns true the move is dropped and the window stays put,
                 // which the next check then treats as converged.
                 if (TargetArea.CheckBounds(_currentArea, ref bmp))
                 {
-                    _currentArea = _perviousArea;
+                    _currentArea = _previousArea;
                 }
                 AddIterationDiagnostic(bmp, _currentArea, i);
 
                 // Iterations reported are 1-based.
                 iterations = i + 1;
                 // A matching location or the last pass ends the loop, after DistanceAdaptation.
-                if (_currentArea.MatchLocations(_perviousArea) || i == _maximumIterations - 1)
+                if (_currentArea.MatchLocations(_previousArea) || i == _maximumIterations - 1)
                 {
                     // to zrób obszar adaptacyjny
                     DistanceAdaptation(ref bmp);
@@ -290,12 +290,12 @@ namespace Tracker
                     break;
                 }
                 // w przeciwnym wypadku poprzednia wersja przeszukania jest taka jak obecna i
-                _perviousArea = _currentArea;
+                _previousArea = _currentArea;
 
             }
-            // Also covers the early break, where _perviousArea has not yet been updated and
+            // Also covers the early break, where _previousArea has not yet been updated and
             // adaptation may have replaced _currentArea.
-            _perviousArea = _currentArea;
+            _previousArea = _currentArea;
             OnTargetFound(new TrackerEventArgs(bmp, _currentArea, _histGenerator.CandidateHistogram, 
                 _histGenerator.GetDistributionDistance(), iterations, _stopWatch.ElapsedMilliseconds));
             
@@ -311,23 +311,23 @@ namespace Tracker
         {
             // A ratio of 0 would make Extend and Reduce do nothing, so the histogram work is
             // skipped.
-            if (m_ratio == 0) return; // no need to compute anything, since no adaptation is to be made
+            if (_ratio == 0) return; // no need to compute anything, since no adaptation is to be made
             // Scaled by ten and truncated, so changes under 0.1 do not register; e.g. 0.37 becomes
             // 3.
             int computedDistance = (int)(_histGenerator.GetDistributionDistance() * 10);
             AdaptiveTargetArea area = new AdaptiveTargetArea(_currentArea);
             // match histograms from current histogram generator
-            float batacharyyaCoeft = (float)_histGenerator.MatchHistograms();
+            float bhattacharyyaCoefficient = (float)_histGenerator.MatchHistograms();
             // The first call, or any distance that truncates to 0, resets the baseline so the
             // ratios below compare against this frame.
             if (_distance == 0) _distance = computedDistance;
             // A larger distance shrinks the window only if the smaller window's match coefficient
             // is at least as good; if _distance is still 0 here, the division is double and yields
             // NaN or infinity rather than throwing.
-            if (computedDistance / _distance > 1 && UsefulAdaptation(ref bmp, batacharyyaCoeft, AdaptationType.Reduce))
+            if (computedDistance / _distance > 1 && UsefulAdaptation(ref bmp, bhattacharyyaCoefficient, AdaptationType.Reduce))
             {
                 _distance = computedDistance;
-                area.Reduce(m_ratio);
+                area.Reduce(_ratio);
                 _currentArea = area;
             }
             // Evaluated after a possible reduction has already set _distance to computedDistance,
@@ -335,7 +335,7 @@ namespace Tracker
             if (computedDistance / _distance < 1)
             {
                 _distance = computedDistance;
-                area.Extend(m_ratio);
+                area.Extend(_ratio);
                 _currentArea = area;
             }
         }
@@ -354,19 +354,19 @@ namespace Tracker
             AdaptiveTargetArea area = new AdaptiveTargetArea(_currentArea);
 
             if (type == AdaptationType.Expand)
-                area.Extend(m_ratio);
+                area.Extend(_ratio);
             else
-                area.Reduce(m_ratio);
+                area.Reduce(_ratio);
 
-            Bitmap imgSmple = TargetSelection.GetImageSample(ref bmp, area);
+            Bitmap imageSample = TargetSelection.GetImageSample(ref bmp, area);
             // Regenerates the candidate histogram for the trial window, replacing the one that the
             // TargetFound event later reports.
-            _histGenerator.GenerateHistogram(SourceType.Candidate, ref imgSmple);
+            _histGenerator.GenerateHistogram(SourceType.Candidate, ref imageSample);
 
-            float batacharyaCoefficient = (float)_histGenerator.MatchHistograms();
+            float bhattacharyyaCoefficient = (float)_histGenerator.MatchHistograms();
 
             // Ties count as useful, so an equal match still allows the resize.
-            return batacharyaCoefficient >= bCoeft;
+            return bhattacharyyaCoefficient >= bCoeft;
         }
 
         #endregion
@@ -417,7 +417,7 @@ namespace Tracker
             StopWatch.Start();
 
             Point location;
-            int i_iterations = 0;
+            int iterations = 0;
 
             // The back projection is built once per frame from the whole image; every iteration
             // below only samples it.
@@ -445,7 +445,7 @@ namespace Tracker
                 // Convergence is judged by the center only.
                 if (CurrentArea.Center.Equals(PreviousArea.Center) || i == MaximumIterations - 1)
                 {
-                    i_iterations = i + 1;
+                    iterations = i + 1;
                     break;
                 }
 
@@ -474,7 +474,7 @@ namespace Tracker
             HistogramGenerator.GenerateHistogram(SourceType.Target, ref _sample, PreviousArea);
             // CAMShift events always carry 0 for BatacharyyCoef and null for data and sample.
             OnTargetFound(new CAMShiftEventArgs(bmp, _backProjection, null, CurrentArea,
-                HistogramGenerator.CandidateHistogram, i_iterations, StopWatch.ElapsedMilliseconds, null));
+                HistogramGenerator.CandidateHistogram, iterations, StopWatch.ElapsedMilliseconds, null));
             StopWatch.Reset();
         }
         /// <summary>
@@ -514,7 +514,7 @@ namespace Tracker
             StopWatch.Start();
 
             Point location;
-            int i_iterations = 0;
+            int iterations = 0;
             _sample = bmp;
             HistogramGenerator.GenerateHistogram(SourceType.WholeImage, ref _sample);
             _backProjection = BackProjection.GetBackProjectionImage(ref _sample, HistogramGenerator.Target,
@@ -543,7 +543,7 @@ namespace Tracker
                 if (CurrentArea.Center.Equals(PreviousArea.Center) ||
                     i == MaximumIterations - 1)
                 {
-                    i_iterations = i + 1;
+                    iterations = i + 1;
                     break;
                 }
 
@@ -559,7 +559,7 @@ namespace Tracker
             }
             PreviousArea = CurrentArea;
             OnTargetFound(new CAMShiftEventArgs(bmp, _backProjection, null, CurrentArea,
-                HistogramGenerator.CandidateHistogram, i_iterations, StopWatch.ElapsedMilliseconds, null));
+                HistogramGenerator.CandidateHistogram, iterations, StopWatch.ElapsedMilliseconds, null));
             StopWatch.Reset();
         }
     }

@@ -59,16 +59,16 @@ namespace TrackerGraphic
         /// <value>The imagearea ratio.</value>
         public int SearchingAreaRatio
         {
-            get { return _searching_area_ratio; }
+            get { return _searchingAreaRatio; }
             set
             {
                 // Values below 1 fall back to the default of 2, so the ratio is always at least 1.
                 if (value < 1)
                     value = SEARCHING_AREA_RATIO;    
-                this._searching_area_ratio = value;
+                this._searchingAreaRatio = value;
             }
         }
-        private int _searching_area_ratio = SEARCHING_AREA_RATIO;
+        private int _searchingAreaRatio = SEARCHING_AREA_RATIO;
         
         /// <summary>
         /// Initializes a new instance of the <see cref="TargetArea"/> class.
@@ -202,10 +202,10 @@ namespace TrackerGraphic
         {
             // Exact comparison, so an odd length split by the halving in GenerateSearchingArea
             // fails this check.
-            if (SearchingArea.Width != _searching_area_ratio * ObjectArea.Width)
+            if (SearchingArea.Width != _searchingAreaRatio * ObjectArea.Width)
                 return false;
             else
-                return SearchingArea.Height == _searching_area_ratio * ObjectArea.Height;
+                return SearchingArea.Height == _searchingAreaRatio * ObjectArea.Height;
         }
        /// <summary>
        /// Resets the seach area to a valid size.
@@ -214,8 +214,8 @@ namespace TrackerGraphic
         {
             // Inflates the searching area by half the size gap on each side around its current
             // center. An odd gap leaves one pixel.
-            var bigLength = _objectArea.Width * _searching_area_ratio;
-            var bigHeight = _objectArea.Height * _searching_area_ratio;
+            var bigLength = _objectArea.Width * _searchingAreaRatio;
+            var bigHeight = _objectArea.Height * _searchingAreaRatio;
             if (SearchingArea.Width.Equals(bigLength) && SearchingArea.Height.Equals(bigHeight))
                 return;
             
@@ -252,7 +252,7 @@ namespace TrackerGraphic
         public static readonly Size FIRST_AID = new Size(150, 150);
 
         /// <summary>
-        /// Never read in the code shown.
+        /// Never read.
         /// </summary>
         private float _orgRatio;
 

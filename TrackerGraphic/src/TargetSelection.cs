@@ -9,7 +9,7 @@ namespace TrackerGraphic
 		public delegate void TargetSelectionHandler(TargetSelection sender , TargetSelectionEventArgs e);
 		public event TargetSelectionHandler OnTargetSelected;
 		private Bitmap _selectedTarget;
-		private Bitmap _orginalImage;
+		private Bitmap _originalImage;
 		private Point _startPosition;
 		private Rectangle _rectangle;
 		
@@ -19,7 +19,7 @@ namespace TrackerGraphic
 		}
 		public TargetSelection(Bitmap original)
 		{
-			_orginalImage = original;
+			_originalImage = original;
 			
 		}
 		public void OnMouseUp(object sender , MouseEventArgs e)
@@ -35,9 +35,9 @@ namespace TrackerGraphic
 				_rectangle = new Rectangle( _startPosition , size);
 				// The selected image is cut from the stored original, clipped to it. It is null where
 				// there is no original (a live picture box with no frame yet) or no overlap with it.
-				Rectangle part = _orginalImage == null ? Rectangle.Empty
-					: Rectangle.Intersect(_rectangle , new Rectangle(Point.Empty , _orginalImage.Size));
-				_selectedTarget = part.IsEmpty ? null : _orginalImage.Clone(part , _orginalImage.PixelFormat);
+				Rectangle part = _originalImage == null ? Rectangle.Empty
+					: Rectangle.Intersect(_rectangle , new Rectangle(Point.Empty , _originalImage.Size));
+				_selectedTarget = part.IsEmpty ? null : _originalImage.Clone(part , _originalImage.PixelFormat);
 				this.OnSelected(_selectedTarget , _rectangle);
 			}
 		}
@@ -127,8 +127,8 @@ namespace TrackerGraphic
             start.Y = center.Y / area.ObjectArea.AreaRectangle.Height;
 
             // The centre relative to the search image, which starts at the searching area.
-            Point stop = new Point(center.X - area.SearchingArea.UpperLeftCorner.X, center.Y - area.SearchingArea.UpperLeftCorner.Y);
-            Point startPos = new Point(stop.X - area.ObjectArea.AreaRectangle.Width / 2, stop.Y - area.ObjectArea.AreaRectangle.Height / 2);
+            Point relativeCenter = new Point(center.X - area.SearchingArea.UpperLeftCorner.X, center.Y - area.SearchingArea.UpperLeftCorner.Y);
+            Point startPos = new Point(relativeCenter.X - area.ObjectArea.AreaRectangle.Width / 2, relativeCenter.Y - area.ObjectArea.AreaRectangle.Height / 2);
             Rectangle rectangle = new Rectangle(startPos, area.ObjectArea.AreaRectangle.Size);
             return rectangle;
         }

@@ -12,23 +12,23 @@ namespace Diagnostic {
         private const string PATH = @"C:\CameraStore\Picture sets\";
         private const string EXTENSION = ".jpg";
         private const string BACKPROJECTION = "bp";
-        private static int _imageCoutner;
+        private static int _imageCounter;
         private static string _folderPath;
         private static Pen _penTarget = new Pen(Color.Green);
 
         public static void NewFolderRequest() {
-            string[] pathes = Directory.GetDirectories(PATH);
+            string[] paths = Directory.GetDirectories(PATH);
 
             // Folder names come from the current subfolder count, e.g. 3 existing folders gives
             // "4". PATH has to exist already, since GetDirectories throws if it is missing.
-            _folderPath = Path.Combine(PATH, (pathes.Length + 1).ToString());
+            _folderPath = Path.Combine(PATH, (paths.Length + 1).ToString());
             Directory.CreateDirectory(_folderPath);
 
-            _imageCoutner = 0;
+            _imageCounter = 0;
         }
 
         public static void SaveImagesSet(Bitmap trackingW, Bitmap backProjection, Size size, TargetArea area) {
-            _imageCoutner++;
+            _imageCounter++;
             if (area != null && area.ObjectArea != null) {
                 // Draws onto the caller's bitmap before it is scaled, so the rectangle keeps
                 // full-frame coordinates.
@@ -45,12 +45,12 @@ namespace Diagnostic {
                 }
             }
             if (trackingW != null) {
-                trackingW.Save(Path.Combine(_folderPath, GenerateLabel(false, _imageCoutner)), System.Drawing.Imaging.ImageFormat.Jpeg);
+                trackingW.Save(Path.Combine(_folderPath, GenerateLabel(false, _imageCounter)), System.Drawing.Imaging.ImageFormat.Jpeg);
             }
             if (backProjection != null) {
                 // No format is given here, so the image format decides the encoding while the name
                 // still ends in ".jpg".
-                backProjection.Save(Path.Combine(_folderPath, GenerateLabel(true, _imageCoutner)));
+                backProjection.Save(Path.Combine(_folderPath, GenerateLabel(true, _imageCounter)));
             }
             if (!size.IsEmpty) {
                 // The thumbnails made above are released; the caller's bitmaps stay as they are.

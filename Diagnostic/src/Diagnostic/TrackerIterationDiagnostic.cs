@@ -31,10 +31,10 @@ namespace Diagnostic {
             // it saves the buffered frames.
             _checkTimer.Interval = 2000;
             _targetPen = new Pen(Color.GreenYellow,2.0f);
-            _checkTimer.Tick += new EventHandler(m_checkTimer_Tick);
+            _checkTimer.Tick += new EventHandler(checkTimer_Tick);
         }
 
-        private void m_checkTimer_Tick(object sender, EventArgs e) {
+        private void checkTimer_Tick(object sender, EventArgs e) {
             // Frames still arriving: remember the count and wait for the next tick.
             if (_frameCounter > _timerCheckCounter) {
                 _timerCheckCounter = _frameCounter;
@@ -86,7 +86,7 @@ namespace Diagnostic {
             Bitmap current;
             for (int i = 0; i < _framesList.Count; i++)
             {
-                savePath = Path.Combine(dirPath, _names[i].ToString() + EXTENSION);
+                savePath = Path.Combine(dirPath, _names[i] + EXTENSION);
                 current = _framesList[i];
                 current.Save(savePath, System.Drawing.Imaging.ImageFormat.Jpeg);
             }

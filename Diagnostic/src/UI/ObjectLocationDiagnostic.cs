@@ -77,7 +77,7 @@ namespace UI
 
         /// <summary>
         /// Adding both positions together keeps the two lists the same length, which
-        /// CalcualteDifferences requires.
+        /// CalculateDifferences requires.
         /// </summary>
         public void AddPositionSet(Point truePosition, Point trackerPosition)
         {
@@ -120,7 +120,7 @@ namespace UI
         /// </summary>
         private void SaveResults(string path, string sequence)
         {
-            CalcualteDifferences();
+            CalculateDifferences();
             _streamWriter = new StreamWriter(path);
             _streamWriter.WriteLine(sequence);
             this.WriteStartArea();
@@ -130,7 +130,7 @@ namespace UI
             string elapsedTimeHead = "============================ Elapsed time [milliseconds] ================";
             string iterationHead = "============== Iterations ============================================";
             string targetAreaHead = "================ Target area Size ===========================";
-            string distaneHead = "================================Distances between locations =======================";
+            string distanceHead = "================================Distances between locations =======================";
             this.WriteData(_truePositions, truePosHead);
             this.WriteData(_trackersPositions, trackPosHead);
             this.WriteData(_differences, differenceHead);
@@ -138,7 +138,7 @@ namespace UI
             // fixed at the time they are added.
             this.WriteNotSpecificData<string>(_elapsedTime, elapsedTimeHead);
             this.WriteNotSpecificData<string>(_iterations, iterationHead);
-            this.WriteNotSpecificData<double>(_distances, distaneHead);
+            this.WriteNotSpecificData<double>(_distances, distanceHead);
             this.WriteAreas(_areas, targetAreaHead);
 
             _streamWriter.Close();
@@ -223,7 +223,7 @@ namespace UI
         /// Works only when both lists have entries. Different lengths throw, and then Save leaves
         /// the writer unwritten and the lists uncleared.
         /// </summary>
-        private void CalcualteDifferences()
+        private void CalculateDifferences()
         {
             Point diff;
             double distance = 0.0;
@@ -238,7 +238,7 @@ namespace UI
                     // Difference is true minus tracker. For example, (10,5) minus (7,1) gives
                     // (3,4) and a distance of 5.
                     diff = this.PointDifference(_truePositions[i], _trackersPositions[i]);
-                    distance = ObjectLocationDiagnostic.CalcualteDistance(diff.X, diff.Y);
+                    distance = ObjectLocationDiagnostic.CalculateDistance(diff.X, diff.Y);
                     _differences.Add(diff);
                     _distances.Add(distance);
                 }
@@ -255,7 +255,7 @@ namespace UI
         /// Euclidean length of the difference vector. Abs has no effect because the values are
         /// squared.
         /// </summary>
-        private static double CalcualteDistance(int width, int height)
+        private static double CalculateDistance(int width, int height)
         {
             double distance = Math.Sqrt(Math.Pow(Math.Abs(width),2) + Math.Pow(Math.Abs(height),2) );
             return distance;
@@ -270,19 +270,19 @@ namespace UI
             string newFile =String.Empty;
             try
             {
-                DirectoryInfo diretory = new DirectoryInfo(path);
-                if (!diretory.Exists)
+                DirectoryInfo directory = new DirectoryInfo(path);
+                if (!directory.Exists)
                 {
-                    diretory.Create();
+                    directory.Create();
                 }
-                int ammountOfFiles = diretory.GetFiles().Length;
+                int amountOfFiles = directory.GetFiles().Length;
                 // The name is the count of files already present, e.g. 2 existing files gives
                 // "2.txt", or the next number not taken when an earlier report was deleted.
                 // Counting starts at 0, unlike the image folders.
-                newFile = System.IO.Path.Combine(path, ammountOfFiles.ToString() + ".txt");
+                newFile = System.IO.Path.Combine(path, amountOfFiles.ToString() + ".txt");
                 while (File.Exists(newFile))
                 {
-                    newFile = System.IO.Path.Combine(path, (++ammountOfFiles).ToString() + ".txt");
+                    newFile = System.IO.Path.Combine(path, (++amountOfFiles).ToString() + ".txt");
                 }
                 FileInfo file = new FileInfo(newFile);
                 FileStream fileStream = file.Create();
