@@ -149,7 +149,7 @@ namespace ObjectTracking.Tests
             for (int i = 1; i <= 2; i++)
                 new Bitmap(64, 48).Save(Path.Combine(folder, i + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
             Environment.SetEnvironmentVariable("CAMERA_FRAMES", folder);
-            FrameCapturer.IsDefaultResoulutionSelected = true;
+            FrameCapturer.IsDefaultResolutionSelected = true;
             FrameCapturer capturer = new FrameCapturer();
             Bitmap captured = null;
             capturer.DeviceFound += (sender, e) =>

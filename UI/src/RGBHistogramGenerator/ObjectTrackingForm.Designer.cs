@@ -15,7 +15,7 @@ namespace RGBHistogramGenerator
         private System.Windows.Forms.Button btnStart;
         private System.Windows.Forms.TextBox txeScaleRatio;
         private System.Windows.Forms.Label lblScaleAdaptation;
-        private System.Windows.Forms.GroupBox gbHistoramSize;
+        private System.Windows.Forms.GroupBox gbHistogramSize;
         private System.Windows.Forms.TextBox txeBlueBins;
         private System.Windows.Forms.TextBox txeGreenBins;
         private System.Windows.Forms.TextBox txeRedBins;
@@ -85,7 +85,7 @@ namespace RGBHistogramGenerator
             this.btnStart = new System.Windows.Forms.Button();
             this.txeScaleRatio = new System.Windows.Forms.TextBox();
             this.lblScaleAdaptation = new System.Windows.Forms.Label();
-            this.gbHistoramSize = new System.Windows.Forms.GroupBox();
+            this.gbHistogramSize = new System.Windows.Forms.GroupBox();
             this.cbHistogramType = new System.Windows.Forms.ComboBox();
             this.lblHistogramType = new System.Windows.Forms.Label();
             this.lblBlue = new System.Windows.Forms.Label();
@@ -124,7 +124,7 @@ namespace RGBHistogramGenerator
             this.lblY = new System.Windows.Forms.Label();
             this.lblXValue = new System.Windows.Forms.Label();
             this.lblYValue = new System.Windows.Forms.Label();
-            this.gbHistoramSize.SuspendLayout();
+            this.gbHistogramSize.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.gbControl.SuspendLayout();
             this.tcSource.SuspendLayout();
@@ -210,23 +210,23 @@ namespace RGBHistogramGenerator
             this.lblScaleAdaptation.TabIndex = 10;
             this.lblScaleAdaptation.Text = "Scale adaptation ratio:";
             // 
-            // gbHistoramSize
+            // gbHistogramSize
             // 
-            this.gbHistoramSize.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.gbHistoramSize.Controls.Add(this.cbHistogramType);
-            this.gbHistoramSize.Controls.Add(this.lblHistogramType);
-            this.gbHistoramSize.Controls.Add(this.lblBlue);
-            this.gbHistoramSize.Controls.Add(this.lblGreen);
-            this.gbHistoramSize.Controls.Add(this.lblRedBins);
-            this.gbHistoramSize.Controls.Add(this.txeBlueBins);
-            this.gbHistoramSize.Controls.Add(this.txeGreenBins);
-            this.gbHistoramSize.Controls.Add(this.txeRedBins);
-            this.gbHistoramSize.Location = new System.Drawing.Point(637, 27);
-            this.gbHistoramSize.Name = "gbHistoramSize";
-            this.gbHistoramSize.Size = new System.Drawing.Size(135, 168);
-            this.gbHistoramSize.TabIndex = 12;
-            this.gbHistoramSize.TabStop = false;
-            this.gbHistoramSize.Text = "Histogram size";
+            this.gbHistogramSize.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.gbHistogramSize.Controls.Add(this.cbHistogramType);
+            this.gbHistogramSize.Controls.Add(this.lblHistogramType);
+            this.gbHistogramSize.Controls.Add(this.lblBlue);
+            this.gbHistogramSize.Controls.Add(this.lblGreen);
+            this.gbHistogramSize.Controls.Add(this.lblRedBins);
+            this.gbHistogramSize.Controls.Add(this.txeBlueBins);
+            this.gbHistogramSize.Controls.Add(this.txeGreenBins);
+            this.gbHistogramSize.Controls.Add(this.txeRedBins);
+            this.gbHistogramSize.Location = new System.Drawing.Point(637, 27);
+            this.gbHistogramSize.Name = "gbHistogramSize";
+            this.gbHistogramSize.Size = new System.Drawing.Size(135, 168);
+            this.gbHistogramSize.TabIndex = 12;
+            this.gbHistogramSize.TabStop = false;
+            this.gbHistogramSize.Text = "Histogram size";
             // 
             // cbHistogramType
             // 
@@ -591,14 +591,14 @@ namespace RGBHistogramGenerator
             this.Controls.Add(this.chbSaveImages);
             this.Controls.Add(this.chbDiagnostic);
             this.Controls.Add(this.gbControl);
-            this.Controls.Add(this.gbHistoramSize);
+            this.Controls.Add(this.gbHistogramSize);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
             this.MinimumSize = new System.Drawing.Size(800, 320);
             this.Name = "ObjectTrackingForm";
             this.Text = "Object Tracking";
-            this.gbHistoramSize.ResumeLayout(false);
-            this.gbHistoramSize.PerformLayout();
+            this.gbHistogramSize.ResumeLayout(false);
+            this.gbHistogramSize.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.gbControl.ResumeLayout(false);
             this.gbControl.PerformLayout();

@@ -67,7 +67,7 @@ namespace RGBHistogramGenerator
 
         #endregion
 
-        #region FIELDS  & CONSTSRUCTOR
+        #region FIELDS  & CONSTRUCTOR
 
         /// <summary>
         /// Count of Frames 
@@ -149,7 +149,7 @@ namespace RGBHistogramGenerator
         /// <summary>
         /// Record Form instance
         /// </summary>
-        private RecordForm _recodForm;
+        private RecordForm _recordForm;
 
         private string _sequenceName;
 
@@ -185,7 +185,7 @@ namespace RGBHistogramGenerator
             // Settings are loaded after the defaults are set, so stored values override them. Some
             // handlers are wired only later, so restored values do not trigger restarts.
             LoadSettings();
-            FrameCapturer.IsDefaultResoulutionSelected = Settings.Default.IsDefaultResolution;
+            FrameCapturer.IsDefaultResolutionSelected = Settings.Default.IsDefaultResolution;
 
             InitializeHistogramTextBoxes();
             _toolTip = new ToolTip();
@@ -211,11 +211,11 @@ namespace RGBHistogramGenerator
             _timerImageSender.Tick += (sender, e) => { SendImageToAnalyze(); };
 
             #region ScaleRatioCheck            
-            txeTimerInterval.TextChanged += textBox1_TextChanged;
+            txeTimerInterval.TextChanged += txeTimerInterval_TextChanged;
             txeScaleRatio.TextChanged += txeScaleRatio_TextChanged;
             #endregion
 
-            pictureBoxTracker.MouseMove += pictureBox1_MouseMove;
+            pictureBoxTracker.MouseMove += pictureBoxTracker_MouseMove;
             pictureBoxRealTracking.MouseMove += pictureBoxRealTracking_MouseMove;
             pictureBoxTracker.SizeChanged += (sender, e) => { ResizeForm(); };
             pictureBoxRealTracking.SizeChanged += pictureBoxRealTracking_SizeChanged;
@@ -244,7 +244,7 @@ namespace RGBHistogramGenerator
             menuInnerFirstAid.CheckedChanged += menuInner_CheckedChanged;
             menuInnerBP.CheckedChanged += menuInner_CheckedChanged;
             menuTrackingDetails.CheckedChanged += menuInner_CheckedChanged;
-            menuItemSimpleSize.CheckedChanged += menuItemSimpleSize_CheckedChanged; ;
+            menuItemSimpleSize.CheckedChanged += menuItemSimpleSize_CheckedChanged;
 
             menuItemSimpleSize.Click += (sender, e) => { menuItemSimpleSize.Checked = !menuItemSimpleSize.Checked; };
 
@@ -266,13 +266,13 @@ namespace RGBHistogramGenerator
             #endregion
 
             #region ShortCutControls
-            this.KeyDown += new KeyEventHandler(CAMShiftForm_KeyDown);
-            btnOpen.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
-            btnResetSequence.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
-            btnStart.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
-            gbHistoramSize.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
-            this.txeTimerInterval.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
-            this.txeScaleRatio.KeyDown += (sender, e) => { CAMShiftForm_KeyDown(sender, e); };
+            this.KeyDown += new KeyEventHandler(ObjectTrackingForm_KeyDown);
+            btnOpen.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
+            btnResetSequence.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
+            btnStart.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
+            gbHistogramSize.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
+            this.txeTimerInterval.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
+            this.txeScaleRatio.KeyDown += (sender, e) => { ObjectTrackingForm_KeyDown(sender, e); };
             #endregion
         }
         #endregion
@@ -403,7 +403,7 @@ namespace RGBHistogramGenerator
             // them.
             if (sender.GetType().Equals(menuInner640x480.GetType()) || sender.GetType().Equals(menuInner320x240.GetType()))
             {
-                FrameCapturer.IsDefaultResoulutionSelected = menuInner320x240.Checked;
+                FrameCapturer.IsDefaultResolutionSelected = menuInner320x240.Checked;
             }
             ToolStripMenuItem item;
             item = sender as ToolStripMenuItem;
@@ -495,7 +495,7 @@ namespace RGBHistogramGenerator
         /// <summary>
         /// Endless drawing on PictureBoxs
         /// </summary>
-        private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
+        private void pictureBoxTracker_MouseMove(object sender, MouseEventArgs e)
         {
             SetPositionLabels(e);
             if (e.Button == MouseButtons.Left && _selection != null)
@@ -535,14 +535,14 @@ namespace RGBHistogramGenerator
 
                 // Device discovery is handled by the DeviceFound callback, which then starts
                 // capture. The direct Start call below only runs when a device is already set.
-                _frameCapturer.DeviceFound += m_frameCapturer_DeviceFound;
+                _frameCapturer.DeviceFound += frameCapturer_DeviceFound;
 
                 if (_frameCapturer.IsDeviceSet)
                 {
                     _frameCapturer.Start();
                 }
 
-                _frameCapturer.FrameCaptured += m_frameCapturer_FrameCaptured;
+                _frameCapturer.FrameCaptured += frameCapturer_FrameCaptured;
 
                 // This gives the capturer a short head start before selection is wired to the live
                 // picture box, so a first frame is likely to be shown. It blocks the UI thread for
@@ -559,7 +559,7 @@ namespace RGBHistogramGenerator
                 if (_frameCapturer != null)
                 {
                     _frameCapturer.Stop();
-                    _frameCapturer.FrameCaptured -= m_frameCapturer_FrameCaptured;
+                    _frameCapturer.FrameCaptured -= frameCapturer_FrameCaptured;
                 }
                 btnOpen.Enabled = btnResetSequence.Enabled = true;
             }
@@ -568,7 +568,7 @@ namespace RGBHistogramGenerator
         /// <summary>
         /// Device selecting event manager
         /// </summary>
-        private void m_frameCapturer_DeviceFound(object sender, EventArgs e)
+        private void frameCapturer_DeviceFound(object sender, EventArgs e)
         {
             DevicesEventArgs ev;
             ev = e as DevicesEventArgs;
@@ -579,7 +579,7 @@ namespace RGBHistogramGenerator
                     DeviceDetectedForm ddForm = new DeviceDetectedForm(ev.Devices);
                     // The device is set from the dialog's selection event. Capture starts after
                     // the modal dialog closes.
-                    ddForm.DeviceSelected += (devSender, devE) => { _frameCapturer.SetDevice(((SelectedDeviceEventArgs)(object)devE).SelectedIndex); };
+                    ddForm.DeviceSelected += (devSender, devE) => { _frameCapturer.SetDevice(((SelectedDeviceEventArgs)devE).SelectedIndex); };
                     ddForm.ShowDialog(this);
                 }
                 else
@@ -594,10 +594,10 @@ namespace RGBHistogramGenerator
             }
             // The handler unsubscribes itself, so device selection happens once per capturer
             // instance.
-            _frameCapturer.DeviceFound -= m_frameCapturer_DeviceFound;
+            _frameCapturer.DeviceFound -= frameCapturer_DeviceFound;
         }
 
-        private void m_frameCapturer_FrameCaptured(object sender, Bitmap e)
+        private void frameCapturer_FrameCaptured(object sender, Bitmap e)
         {
             // Before a target is chosen, frames are only displayed. After selection they are
             // queued for the timer and counted.
@@ -612,7 +612,7 @@ namespace RGBHistogramGenerator
             }
         }
 
-        private void CAMShiftForm_KeyDown(object sender, KeyEventArgs e)
+        private void ObjectTrackingForm_KeyDown(object sender, KeyEventArgs e)
         {
             switch (e.KeyCode)
             {
@@ -941,7 +941,6 @@ namespace RGBHistogramGenerator
             // invalid.
             if (Int32.TryParse(textBox.Text, out result))
             {
-                result = Convert.ToInt32(textBox.Text);
                 result = result > 0 ? result : 0;
                 if (result == 0)
                 {
@@ -1024,7 +1023,7 @@ namespace RGBHistogramGenerator
         /// <summary>
         /// Set Mean Shift Timer Interval
         /// </summary>
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txeTimerInterval_TextChanged(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(txeTimerInterval.Text))
             {
@@ -1459,7 +1458,7 @@ namespace RGBHistogramGenerator
             if (_frameCapturer != null)
             {
                 _frameCapturer.Stop();
-                _frameCapturer.FrameCaptured -= this.m_frameCapturer_FrameCaptured;
+                _frameCapturer.FrameCaptured -= this.frameCapturer_FrameCaptured;
             }
         }
 

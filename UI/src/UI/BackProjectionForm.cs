@@ -13,7 +13,7 @@ namespace UI
         private const int DEFAULT_PADDING = 40;
 
         private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.PictureBox picutureBoxBP;
+        private System.Windows.Forms.PictureBox pictureBoxBP;
 
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace UI
         {
             // The picture box holds a reference to the given bitmap; the caller must not dispose
             // it while it is displayed.
-            this.picutureBoxBP.Image = bmp;
+            this.pictureBoxBP.Image = bmp;
         }
 
         /// <summary>
@@ -175,28 +175,28 @@ namespace UI
         /// </summary>
         private void InitializeComponent()
         {
-            this.picutureBoxBP = new System.Windows.Forms.PictureBox();
-            ((System.ComponentModel.ISupportInitialize)(this.picutureBoxBP)).BeginInit();
+            this.pictureBoxBP = new System.Windows.Forms.PictureBox();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxBP)).BeginInit();
             this.SuspendLayout();
             // 
-            // picutureBoxBP
+            // pictureBoxBP
             // 
-            this.picutureBoxBP.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.picutureBoxBP.Location = new System.Drawing.Point(0, 0);
-            this.picutureBoxBP.Name = "picutureBoxBP";
-            this.picutureBoxBP.Size = new System.Drawing.Size(586, 327);
-            this.picutureBoxBP.TabIndex = 0;
-            this.picutureBoxBP.TabStop = false;
+            this.pictureBoxBP.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pictureBoxBP.Location = new System.Drawing.Point(0, 0);
+            this.pictureBoxBP.Name = "pictureBoxBP";
+            this.pictureBoxBP.Size = new System.Drawing.Size(586, 327);
+            this.pictureBoxBP.TabIndex = 0;
+            this.pictureBoxBP.TabStop = false;
             // 
             // BackProjectionForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(586, 327);
-            this.Controls.Add(this.picutureBoxBP);
+            this.Controls.Add(this.pictureBoxBP);
             this.Name = "BackProjectionForm";
             this.Text = "Back Projection";
-            ((System.ComponentModel.ISupportInitialize)(this.picutureBoxBP)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxBP)).EndInit();
             this.ResumeLayout(false);
 
         }

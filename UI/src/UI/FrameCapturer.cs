@@ -49,7 +49,7 @@ namespace UI
         /// <summary>
         /// a value indicating whether the default resolution has been selected
         /// </summary>
-        private static bool _isDefaultResoulutionSelected;
+        private static bool _isDefaultResolutionSelected;
         #endregion
 
         #region Events
@@ -126,10 +126,10 @@ namespace UI
         /// Get or set a value indicating whether the default 320x240 image resolution has selected.
         /// if false 640x480 image resolution will be selected
         /// </summary>
-        public static bool IsDefaultResoulutionSelected
+        public static bool IsDefaultResolutionSelected
         {
-            get { return _isDefaultResoulutionSelected; }
-            set { _isDefaultResoulutionSelected = value; }
+            get { return _isDefaultResolutionSelected; }
+            set { _isDefaultResolutionSelected = value; }
         }
 
         #endregion
@@ -147,12 +147,12 @@ namespace UI
             _vcDevice = new VideoCaptureDevice();
             _filterCollection = new FilterInfoCollection(FilterCategory.VideoInputDevice);
 
-            _vcDevice.NewFrame += new NewFrameEventHandler(m_vcDevice_NewFrame);
+            _vcDevice.NewFrame += new NewFrameEventHandler(vcDevice_NewFrame);
 
             _camDetector = new System.Windows.Forms.Timer();
             // The collection of devices is rescanned once per second on the UI thread.
             _camDetector.Interval = 1000; // 1 second
-            _camDetector.Tick += new EventHandler(m_camDetector_Tick);
+            _camDetector.Tick += new EventHandler(camDetector_Tick);
 
             // A count of 0 makes the first tick raise DeviceFound whenever any device is present.
             Reset();
@@ -160,7 +160,7 @@ namespace UI
 
         #endregion
 
-        #region Mtds
+        #region Methods
 
         /// <summary>
         /// Reset device counter and re-scan any devices connected
@@ -170,8 +170,8 @@ namespace UI
             // Zeroing the count forces the next tick to report the current devices again, unless
             // none are connected. The tick handler is attached again in case Stop detached it.
             _devicesCount = 0;
-            _camDetector.Tick -= new EventHandler(m_camDetector_Tick);
-            _camDetector.Tick += new EventHandler(m_camDetector_Tick);
+            _camDetector.Tick -= new EventHandler(camDetector_Tick);
+            _camDetector.Tick += new EventHandler(camDetector_Tick);
             _camDetector.Start();
         }
 
@@ -179,7 +179,7 @@ namespace UI
         /// Scan and detect newly connected device to machine.
         /// invokes the DeviceFound event if a new device is found
         /// </summary>
-        private void m_camDetector_Tick(object sender, EventArgs e)
+        private void camDetector_Tick(object sender, EventArgs e)
         {
             _filterCollection = new FilterInfoCollection(FilterCategory.VideoInputDevice);
             // Only a change in the number of devices is detected; swapping one device for another
@@ -204,7 +204,7 @@ namespace UI
         /// <summary>
         /// Fired whenever a frame has retrieved from device. the invokes the FrameCaptured event
         /// </summary>
-        private void m_vcDevice_NewFrame(object sender, NewFrameEventArgs eventArgs)
+        private void vcDevice_NewFrame(object sender, NewFrameEventArgs eventArgs)
         {
             // This runs on the capture thread, so handlers that touch forms must marshal to the UI
             // thread.
@@ -251,7 +251,7 @@ namespace UI
             // Frames are scaled to 320x240 or 640x480 when their size differs; for example, a
             // 1280x720 frame becomes 640x480 without keeping its aspect ratio. The copy that the
             // thumbnail replaces is released.
-            if (IsDefaultResoulutionSelected)
+            if (IsDefaultResolutionSelected)
             {
                 // check frame size, and retrieve thumbnail of suitable size
                 if (e.Frame.Width != 320 || e.Frame.Height != 240)
@@ -293,8 +293,8 @@ namespace UI
         {
             // start capturing from the device; the frame handler is attached again in case Stop
             // detached it
-            _vcDevice.NewFrame -= new NewFrameEventHandler(m_vcDevice_NewFrame);
-            _vcDevice.NewFrame += new NewFrameEventHandler(m_vcDevice_NewFrame);
+            _vcDevice.NewFrame -= new NewFrameEventHandler(vcDevice_NewFrame);
+            _vcDevice.NewFrame += new NewFrameEventHandler(vcDevice_NewFrame);
 
             if (!_vcDevice.IsRunning && _vcDevice.Source != null)
                 _vcDevice.Start();
@@ -311,9 +311,9 @@ namespace UI
                 // stop tracking for new devices connected
                 _camDetector.Stop();
                 // The handlers are detached here; Start and Reset attach them again.
-                _camDetector.Tick -= new EventHandler(m_camDetector_Tick);
+                _camDetector.Tick -= new EventHandler(camDetector_Tick);
 
-                _vcDevice.NewFrame -= new NewFrameEventHandler(m_vcDevice_NewFrame);
+                _vcDevice.NewFrame -= new NewFrameEventHandler(vcDevice_NewFrame);
 
                 // again, stop device
                 ThreadPool.QueueUserWorkItem((object s) =>
@@ -337,7 +337,7 @@ namespace UI
         public void ChangeResolution(bool defaultMode)
         {
             // Warning : This request may lead device to reset
-            IsDefaultResoulutionSelected = defaultMode;
+            IsDefaultResolutionSelected = defaultMode;
         }
 
         /// <summary>
