@@ -106,7 +106,7 @@ namespace RGBHistogramGenerator
 	  {
 		  distance = Math.Abs(distance);
 		  if ( distance <= 1 )
-			  return (float)( 1 - distance );
+			  return 1 - distance;
 		  return 0;
 	  }
 

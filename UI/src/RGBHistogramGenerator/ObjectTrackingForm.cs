@@ -124,17 +124,17 @@ namespace RGBHistogramGenerator
         /// <summary>
         /// Histogram size for Red 
         /// </summary>
-        private int _redBins = 6;
+        private int _redBins = R;
 
         /// <summary>
         /// Histogram size for Green 
         /// </summary>
-        private int _greenBins = 6;
+        private int _greenBins = G;
 
         /// <summary>
         /// Histogram size for Blue 
         /// </summary>
-        private int _blueBins = 6;
+        private int _blueBins = B;
 
         /// <summary>
         /// Class serves to capture stream from webcamera
